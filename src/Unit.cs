@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(NavMeshAgent))] public class Unit : MonoBehaviour
+[RequireComponent(typeof(NavMeshAgent))] public partial class Unit : MonoBehaviour
 {
 	public bool isTargetted;
 
@@ -20,6 +20,7 @@ using UnityEngine;
 	/// </summary>
 	public virtual void Start ()
 	{
+		health = GetComponent<Health>();
 		if (!isTurret)
 		{
 			agent = GetComponent<NavMeshAgent>();
