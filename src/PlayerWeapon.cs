@@ -32,8 +32,8 @@ public class PlayerWeapon : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The firing flag guards against overlapping attacks, but DoAttack only waits one frame and
-	/// then clears it.
+	/// The firing flag guards against overlapping attacks; DoAttack clears it after rateOfFire
+	/// seconds.
 	/// </summary>
 	public void Attack ()
 	{
@@ -44,7 +44,17 @@ public class PlayerWeapon : MonoBehaviour
 
 	IEnumerator  DoAttack()
 	{
-			yield return null;
+			firing = true;
+			RaycastHit hit;
+			if (Physics.Raycast(transform.position, transform.forward, out hit, range))
+			{
+				health = hit.transform.GetComponent<Health>();
+				if (health)
+					health.Damage(Random.Range(damageMin, damageMax), 0);
+				else if (worldHitEffect)
+					Instantiate(worldHitEffect, hit.point, Quaternion.LookRotation(hit.normal));
+			}
+			yield return new WaitForSeconds(rateOfFire);
 			firing = false;
 	}
 }

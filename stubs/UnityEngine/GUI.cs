@@ -65,11 +65,11 @@ namespace UnityEngine
 				Host.Draws.Add(new GUIDraw { rect = new Rect(position.x + origin.x, position.y + origin.y, position.width, position.height), texture = image, text = text, color = color });
 		}
 
-		/// <summary>Runs the window function inside the window's rect.</summary>
+		/// <summary>Runs the window function inside the window's rect, which is in screen coordinates wherever it is called.</summary>
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
 		{
 			Vector2 outer = origin;
-			origin += new Vector2(clientRect.x, clientRect.y);
+			origin = new Vector2(clientRect.x, clientRect.y);
 			GUILayout.Begin(new Rect(0, 0, clientRect.width, clientRect.height), false);
 			func(id);
 			GUILayout.End();
