@@ -18,6 +18,21 @@ public class PlayerTests
 
 	static bool Drawn(Texture t) { return Host.Draws.Exists(d => d.texture == t); }
 
+	/// <summary>Runs frames until the condition holds, for at most a minute of play; says whether it came to hold.</summary>
+	static bool Until(System.Func<bool> done)
+	{
+		for (int i = 0; i < 3600 && !done(); i++)
+			Host.Frame();
+		return done();
+	}
+
+	static GameObject Fragment()
+	{
+		Rig.Hold("Fragment", 1, 0.1f);
+		Rig.Frames(2);
+		return GameObject.FindGameObjectWithTag("Clone1");
+	}
+
 	[Fact] // J12
 	public void FragmentMakesOneCloneOnTheWallInViewAndOutOfRangeShowsTheReticle()
 	{
@@ -50,5 +65,215 @@ public class PlayerTests
 		Assert.NotNull(GameObject.Find("RagScientist(Clone)"));
 		Assert.Equal(1, rig.Main.ClonesAvailable);
 		Assert.False(rig.Main.InAssassinRange);
+	}
+
+	[Fact] // J13
+	public void RecallWavesTheHandsThenRemovesTheCloneWithTheRetractParticlesAndTheSnap()
+	{
+		GameObject clone = Fragment();
+		Vector3 at = clone.transform.position;
+		Rig.Press("Recall");
+		Assert.True(rig.RightHand.animation.IsPlaying("RHand_Recall") && rig.LeftHand.animation.IsPlaying("LHand_Recall"));
+		Host.Run(0.4f);
+		Assert.True(clone);
+		Host.Run(0.1f);
+		Assert.False(clone);
+		Assert.Equal(at + new Vector3(0, 1.75f, 0), GameObject.Find("RetractParticles(Clone)").transform.position);
+		Assert.True(AudioController.IsPlaying("Finger_Snap"));
+	}
+
+	[Fact] // J14
+	public void FluxSwapsPlayerAndCloneInBulletTimeKillingTheScientistOnThePath()
+	{
+		GameObject chaser = Rig.Scientist(new Vector3(-5, 1, 0), 60);
+		Rig.Box("FarWall", new Vector3(7, 1.5f, 0), new Vector3(0.2f, 3, 4));
+		rig.Clones.CloneRange = 8;
+		Rig.Hold("Mouse X", 1, 0.5f);
+		GameObject clone = Fragment();
+		Vector3 from = rig.Player.transform.position, to = clone.transform.position;
+		GameObject victim = Rig.Scientist(new Vector3(3, 1, 0), 60);
+		Host.Run(0.5f);
+		Assert.Same(rig.Player, chaser.GetComponent<UnitAI>().target);
+		Input.SetButton("Flux", true);
+		Host.Frame();
+		Assert.Equal(0.2f, Time.timeScale);
+		Assert.Equal(0.8f, rig.FPSCamera.GetComponent<MotionBlur>().blurAmount);
+		Assert.Equal(from, clone.transform.position);
+		Assert.Same(clone, chaser.GetComponent<UnitAI>().target);
+		Host.Run(2f);
+		Assert.False(victim);
+		Assert.Equal(to.x, rig.Player.transform.position.x, 3);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0f, rig.FPSCamera.GetComponent<MotionBlur>().blurAmount);
+	}
+
+	[Fact] // J16
+	public void WalkingOffALedgeOntoAScientistStompsHimAndThePlayerLandsGrounded()
+	{
+		Rig.Box("Ledge", new Vector3(0, 1, -3), new Vector3(2, 2, 2));
+		rig.Player.transform.position = new Vector3(0, 3, -3); // as if the level started him on it
+		GameObject scientist = Rig.Scientist(new Vector3(0, 1, -1));
+		Host.Run(0.2f);
+		Assert.True(rig.Main.PlayerGrounded);
+		Input.SetKey(KeyCode.W, true);
+		Until(() => !scientist);
+		Input.SetKey(KeyCode.W, false);
+		Assert.NotNull(GameObject.Find("RagScientist(Clone)"));
+		Assert.True(AudioController.IsPlaying("Enemy_Death"));
+		Host.Run(0.2f);
+		Assert.False(rig.Main.PlayerGrounded);
+		Until(() => rig.Main.PlayerGrounded);
+		Assert.InRange(rig.Player.transform.position.y, 1f, 1.5f);
+	}
+
+	[Fact] // J17
+	public void TheHudShowsCrosshairConsolesPromptsAndPadArtAndHidesWhilePaused()
+	{
+		Rig.Trigger("Tutorial", Vector3.zero, new Vector3(3, 3, 3)).AddComponent<Trigger>().TriggerNumber = 1;
+		for (int i = 0; i < 4; i++)
+			Rig.Scientist(new Vector3(1.5f + i, 1, 0), 90);
+		Rig.Hold("Mouse X", 1, 0.5f);
+		UnitMain m = rig.Main;
+		Assert.True(Drawn(m.crosshairOut) && Drawn(m.AssimilationPopup_alt) && Drawn(m.BombConsole) && Drawn(m.RTrigger_alt));
+		Rig.Press(KeyCode.Mouse1);
+		Rig.Frames(20);
+		Assert.True(Drawn(m.crosshairIn) && Drawn(m.FourClones) && !Drawn(m.BombBButton_alt));
+		Host.Run(1f);
+		Assert.True(Drawn(m.BombBButton_alt));
+
+		Rig.Hold("Mouse X", -1, 0.5f);
+		Fragment();
+		Input.SetKey(KeyCode.UpArrow, true);
+		Host.Frame();
+		Assert.True(Drawn(m.PiPBlack) && Drawn(m.PiPDpadUp) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x < 0);
+		Input.SetJoystickNames("Pad");
+		Host.Run(0.5f);
+		Assert.True(!Drawn(m.PiPBlack) && Drawn(m.CloneControls) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x == 0);
+
+		Rig.Press(KeyCode.Escape);
+		Assert.False(Drawn(m.crosshairIn) || Drawn(m.BombConsole));
+	}
+
+	[Fact] // J18
+	public void ShotsFlashAndBloodTheScreenDeathRespawnsThePlayerAndHealthRegrows()
+	{
+		GameObject clone = Fragment();
+		rig.Main.Threat = 2;
+		GameObject shooter = Rig.Scientist(new Vector3(-3, 1, 0), 90);
+		Assert.True(Until(() => Drawn(clone.GetComponent<Health>().HitFlashClone)));
+		Until(() => !clone);
+		Assert.Equal(1, rig.Main.Threat);
+		Assert.True(Until(() => Drawn(rig.Health.HitFlash)));
+		Assert.Equal(0.5f, Host.Draws.Find(d => d.texture == rig.Health.BloodSplash).color.a, 2);
+		Rig.Hold("Mouse X", -1, 0.5f);
+		Until(() => rig.Health.Dead);
+		Assert.Equal(new Vector3(0, 1.5f, 0), rig.Player.transform.position);
+		Assert.Equal(0f, rig.Player.transform.eulerAngles.y, 2);
+		Assert.Equal(0, rig.Main.Threat);
+		Assert.Null(shooter.GetComponent<UnitAI>().target);
+		Host.Run(1.6f);
+		Assert.True(Drawn(rig.Health.DeathBackground) && Drawn(rig.Health.Restart1Tex) && Drawn(rig.Health.Restart2Tex) && Drawn(rig.Health.Restart3Tex));
+
+		Rig.Hold("Mouse X", -1, 0.5f);
+		Rig.Press(KeyCode.Mouse1);
+		Host.Run(8f);
+		Assert.False(shooter);
+		Assert.Equal(2f, rig.Health.health);
+		Assert.False(Drawn(rig.Health.DeathBackground));
+	}
+
+	[Fact] // J19
+	public void WalkingThroughACheckpointMakesItTheRespawnPoint()
+	{
+		Rig.CheckPoint(new Vector3(3, 1, 0), 90);
+		Rig.KillVolume(new Vector3(7, 1, 0), new Vector3(1, 2, 4));
+		Input.SetKey(KeyCode.D, true);
+		Until(() => rig.Health.Dead);
+		Assert.InRange(Vector3.Distance(new Vector3(3, 1.5f, 0), rig.Player.transform.position), 0, 0.2f);
+		Assert.Equal(90f, rig.Player.transform.eulerAngles.y, 2);
+	}
+
+	[Fact] // J20
+	public void WalkingIntoTheKillVolumeKillsThePlayerAndTheResetTakesTheClone()
+	{
+		GameObject clone = Fragment();
+		Rig.KillVolume(new Vector3(0, 1, -3), new Vector3(4, 2, 1));
+		Input.SetKey(KeyCode.S, true);
+		Until(() => rig.Health.Dead);
+		Input.SetKey(KeyCode.S, false);
+		Host.Frame();
+		Assert.InRange(Vector3.Distance(new Vector3(0, 1.5f, 0), rig.Player.transform.position), 0, 0.2f);
+		Assert.Equal(2f, rig.Health.health);
+		Assert.True(Drawn(rig.Health.DeathBackground));
+		Assert.False(clone);
+	}
+
+	[Fact] // J21
+	public void KeysAndTheStickWalkTheWayThePlayerFacesJumpRisesAndFallsAndCrouchLowers()
+	{
+		Rig.Hold("Mouse X", 1, 0.5f);
+		Input.SetKey(KeyCode.W, true);
+		Host.Run(0.5f);
+		Input.SetKey(KeyCode.W, false);
+		Assert.InRange(rig.Player.transform.position.x, 3.6f, 3.9f);
+		Rig.Hold("Horizontal_xbox", 1, 0.5f);
+		Assert.InRange(rig.Player.transform.position.z, -3.9f, -3.6f);
+		Assert.Equal(1f, rig.Player.transform.position.y, 3);
+
+		Rig.Press("Jump");
+		Until(() => !rig.Controller.Grounded);
+		Assert.InRange(rig.Player.transform.position.y, 1.5f, 1.7f);
+		Until(() => rig.Player.transform.position.y <= 1.001f);
+		Assert.True(rig.Controller.Grounded);
+
+		Input.SetButton("Crouch", true);
+		Host.Run(1f);
+		Assert.Equal(1f, rig.Player.GetComponent<CharacterController>().height);
+		Assert.Equal(0.5f, rig.Player.transform.position.y, 3);
+	}
+
+	[Fact] // J22
+	public void FootstepsAlternateWhileWalkingAndFragmentRecallAndJumpAreHeardOverTheMusic()
+	{
+		Assert.Equal("Level_Music", AudioController.Music);
+		Assert.True(AudioController.IsPlaylistPlaying());
+		Fragment();
+		Assert.True(AudioController.IsPlaying("Fragment"));
+		Rig.Press("Recall");
+		Assert.True(AudioController.IsPlaying("Recall"));
+		Rig.Press("Jump");
+		Assert.True(AudioController.IsPlaying("Player_Jump"));
+
+		Host.Run(1f);
+		AudioController.Lengths["LFoot"] = AudioController.Lengths["RFoot"] = 0.2f;
+		Input.SetKey(KeyCode.D, true);
+		Host.Run(0.2f);
+		Assert.True(AudioController.IsPlaying("LFoot") && !AudioController.IsPlaying("RFoot"));
+		Host.Run(0.45f);
+		Assert.True(AudioController.IsPlaying("RFoot") && !AudioController.IsPlaying("LFoot"));
+	}
+
+	[Fact] // J23
+	public void TheHandsSwingWhileWalkingIdleWhenStillAndCrackleOnAnAction()
+	{
+		Animation right = rig.RightHand.animation, left = rig.LeftHand.animation;
+		Input.SetKey(KeyCode.D, true);
+		Host.Run(0.3f);
+		Assert.True(right.IsPlaying("WalkRHand") && left.IsPlaying("WalkLHand"));
+		Input.SetKey(KeyCode.D, false);
+		Assert.True(Until(() => right.IsPlaying("Idle") && left.IsPlaying("Idle")));
+
+		ScrollRight effect = rig.RightHand.GetComponent<ScrollRight>();
+		ScrollLeft effectLeft = rig.LeftHand.GetComponent<ScrollLeft>();
+		Assert.Same(effect.Clear, effect.HandEffect.mainTexture);
+		Rig.Press(KeyCode.Mouse0);
+		Assert.Same(effect.Lightning, effect.HandEffect.mainTexture);
+		Assert.Same(effectLeft.Lightning, effectLeft.HandEffect.mainTexture);
+		Vector2 offset = effect.HandEffect.mainTextureOffset;
+		Host.Frame();
+		Assert.NotEqual(offset, effect.HandEffect.mainTextureOffset);
+		Host.Run(3f);
+		Assert.Same(effect.Clear, effect.HandEffect.mainTexture);
+		Assert.Same(effectLeft.Clear, effectLeft.HandEffect.mainTexture);
 	}
 }
