@@ -260,13 +260,14 @@ public static partial class Rig
 		Clips(s, 1f, "Scientist_Walk", "Scientist_Idle", "Scientist_Run", "Scientist_Shoot", "Scientist_ArmsCrossed", "Scientist_Fidget", "Scientist_Talk");
 		s.AddComponent<AudioSource>();
 		s.AddComponent<MeshExploder>();
+		// Health starts first, so the brain finds it filled when it sets off on its patrol.
+		Health hp = Placeholders(s.AddComponent<Health>());
+		hp.isScientist = true;
+		hp.RagScientist = Ragdoll();
 		UnitAI ai = Placeholders(s.AddComponent<UnitAI>());
 		ai.isScientist = true;
 		ai.enemyMask = (1 << PlayerLayer) | (1 << CloneLayer);
 		ai.RagMask = 1 << RagdollLayer;
-		Health hp = Placeholders(s.AddComponent<Health>());
-		hp.isScientist = true;
-		hp.RagScientist = Ragdoll();
 		Make("Firepoint", t.TransformPoint(new Vector3(0, 0.5f, 0.6f)), s);
 		ai.ScannerOrigin = Make("ScannerOrigin", t.TransformPoint(new Vector3(0, 0.7f, 0.3f)), s);
 		ai.ScannerEnd1 = Make("ScannerEnd1", t.TransformPoint(new Vector3(0, 0.7f, 1f)), s);

@@ -135,7 +135,8 @@ public class CloneAI : Unit
             // grow without bound.
             NewRot = new Vector3(NewRot.x, Mathf.Repeat(NewRot.y, 360), NewRot.z);
 
-            directionVector = new Vector3(0, 0, CurrentDirection);
+            directionVector = new Vector3(0, 0, CloneSpeed);
+            agent.Move(transform.TransformDirection(directionVector) * Time.deltaTime);
 
             Quaternion GoalRotation = Quaternion.Euler(NewRot);
             // Eases about 5 times deltaTime of the remaining angle per frame, so at 60 fps roughly

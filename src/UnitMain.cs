@@ -640,7 +640,7 @@ int SortNodesByDistance(GameObject a, GameObject b)
 	
 	public void UpThreat()
 	{
-	
+		Threat++;
 	}
 	
 	

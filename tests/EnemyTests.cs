@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The enemies' jobs: J26 to J29.</summary>
+public class EnemyTests
+{
+	public EnemyTests()
+	{
+		Rig.Reset();
+		Rig.Floor();
+	}
+
+	[Fact] // J26
+	public void TheScientistWalksItsNodesInALoopAndIdlesCrossesArmsFidgetsAndTalksOnIdleNodes()
+	{
+		Rig.Player(new Vector3(-20, 1, -20));
+		GameObject s = Rig.Scientist(Vector3.up);
+		UnitAI ai = s.GetComponent<UnitAI>();
+		ai.NodeNumberArray = new[] { 1, 2, 3 };
+		Rig.Node(1, new Vector3(0, 1, 6));
+		Rig.Node(2, new Vector3(6, 1, 6));
+		Rig.Node(3, new Vector3(6, 1, 0));
+		Rig.IdleNode(new Vector3(0, 1, 3), 1);
+		Rig.IdleNode(new Vector3(3, 1, 6), 2);
+		Rig.IdleNode(new Vector3(6, 1, 3), 3);
+		Rig.IdleNode(new Vector3(3, 1, 3), 4);
+		var route = new List<string>();
+		var stops = new HashSet<string>();
+		for (int i = 0; i < 60 * 20; i++)
+		{
+			Host.Frame();
+			string node = ai.TargetNodeGO ? ai.TargetNodeGO.name : null;
+			if (node != null && (route.Count == 0 || route[route.Count - 1] != node))
+				route.Add(node);
+			foreach (string clip in new[] { "Scientist_Idle", "Scientist_ArmsCrossed", "Scientist_Fidget", "Scientist_Talk" })
+				if (s.animation.IsPlaying(clip) && ai.agent.velocity == Vector3.zero)
+					stops.Add(clip);
+		}
+		Assert.Equal(new[] { "Node1", "Node2", "Node3", "Node1" }, route.GetRange(0, 4));
+		Assert.Equal(4, stops.Count);
+		Assert.StartsWith("SciDialogue", Assert.Single(s.audio.played).name);
+	}
+
+	[Fact] // J27
+	public void AScientistSpotsThePlayerCallsItsPodWhichRunsIntoRangeAndBothShootHim()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		UnitAI spotter = Rig.Scientist(new Vector3(0, 1, 10.8f), 180).GetComponent<UnitAI>();
+		UnitAI podmate = Rig.Scientist(new Vector3(-11.5f, 1, 1), 0).GetComponent<UnitAI>();
+		Rig.Frames(2);
+		Assert.Null(spotter.target);
+		Input.SetKey(KeyCode.W, true);
+		for (int i = 0; i < 60 && !spotter.target; i++)
+			Host.Frame();
+		Input.SetKey(KeyCode.W, false);
+		Rig.Frames(2);
+		Assert.Same(rig.Player, spotter.target);
+		Assert.Same(rig.Player, podmate.target);
+		Assert.Equal(1, rig.Main.Threat);
+		Assert.True(spotter.animation.IsPlaying("Scientist_Run") && podmate.animation.IsPlaying("Scientist_Run"));
+		Assert.Equal(2f, rig.Health.health);
+
+		Host.Run(0.6f);
+		Vector3 toPlayer = rig.Player.transform.position - podmate.transform.position;
+		Assert.InRange(toPlayer.magnitude, 9f, 10f);
+		Assert.InRange(Vector3.Angle(podmate.transform.forward, toPlayer), 0f, 15f);
+		Assert.True(podmate.animation.IsPlaying("Scientist_Shoot") && AudioController.IsPlaying("Enemy_Shoot"));
+		Assert.InRange(rig.Health.health, 0f, 0.2f);
+		Assert.Equal(2, rig.Main.Threat);
+	}
+
+	[Fact] // J28
+	public void AUnitSentAcrossTheFloorPlaysItsWalkThenItsIdle()
+	{
+		Rig.Make("Main Camera", new Vector3(0, 10, -10), null, "MainCamera").AddComponent<Camera>().transform.rotation = Quaternion.Euler(45, 0, 0);
+		Animation anim = Rig.Walker(new Vector3(4, 0, 0));
+		Rig.Frames(2);
+		Assert.True(anim.IsPlaying("idle1"));
+		Assert.Equal(1, anim["TopBlendWeapon"].layer);
+		Rig.Click(512, 384);
+		Rig.Frames(10);
+		Assert.True(anim.IsPlaying("walk") && !anim.IsPlaying("idle1"));
+		Host.Run(1.5f);
+		Assert.True(anim.IsPlaying("idle1") && !anim.IsPlaying("walk"));
+		Assert.InRange(anim.transform.position.magnitude, 0f, 0.01f);
+	}
+
+	[Fact] // J29
+	public void PastSevenThreatTheTurretWakesTracksThePlayerAndShootsHimThenSleepsWhenHeDies()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		rig.Main.Threat = 7;
+		Rig.Scientist(new Vector3(0, 1, 10.8f), 180);
+		TurretAI turret = Rig.Turret(new Vector3(6, 3, 8), 180);
+		Turret_Shooting_Script loader = turret.Guns.GetComponent<Turret_Shooting_Script>();
+		Host.Run(0.5f);
+		GameObject shot = loader.NewProjectile;
+		Assert.False(turret.AlreadyActive);
+
+		Input.SetKey(KeyCode.W, true);
+		for (int i = 0; i < 60 && !turret.target; i++)
+			Host.Frame();
+		Input.SetKey(KeyCode.W, false);
+		Assert.Equal(8, rig.Main.Threat);
+		Assert.Same(rig.Player, turret.target);
+		Assert.InRange(turret.Tower.transform.localEulerAngles.y, 35f, 45f);
+		Assert.InRange(turret.Guns.transform.localEulerAngles.x, 10f, 14f);
+		Assert.Contains(turret.ShotSound, turret.audio.played);
+
+		Host.Run(0.4f);
+		Assert.NotNull(GameObject.Find("BloodEffect(Clone)"));
+		Assert.True(rig.Health.Dead);
+		Assert.False(turret.AlreadyActive);
+		Assert.Equal(0, turret.Tower.transform.localEulerAngles.y);
+		Assert.False(shot);
+		Assert.Equal(turret.LFirePoint.transform.position, loader.NewProjectile.transform.position);
+	}
+}
