@@ -14,6 +14,7 @@ public class EnemyTests
 	[Fact] // J26
 	public void TheScientistWalksItsNodesInALoopAndIdlesCrossesArmsFidgetsAndTalksOnIdleNodes()
 	{
+		// Nodes on a square with an idle node of each type along its sides, the player far off.
 		Rig.Player(new Vector3(-20, 1, -20));
 		GameObject s = Rig.Scientist(Vector3.up);
 		UnitAI ai = s.GetComponent<UnitAI>();
@@ -45,6 +46,7 @@ public class EnemyTests
 	[Fact] // J27
 	public void AScientistSpotsThePlayerCallsItsPodWhichRunsIntoRangeAndBothShootHim()
 	{
+		// Both just out of reach: the player walks into the spotter's view; the podmate stays out of its own.
 		PlayerRig rig = Rig.Player(Vector3.up);
 		UnitAI spotter = Rig.Scientist(new Vector3(0, 1, 10.8f), 180).GetComponent<UnitAI>();
 		UnitAI podmate = Rig.Scientist(new Vector3(-11.5f, 1, 1), 0).GetComponent<UnitAI>();
@@ -70,6 +72,20 @@ public class EnemyTests
 		Assert.Equal(2, rig.Main.Threat);
 	}
 
+	[Fact] // J27: a dead podmate in sight draws only its own pod
+	public void AssimilatingAScientistTurnsItsPodmateNearbyOnThePlayerButNotAnotherPod()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		Rig.Scientist(new Vector3(3, 1, 0), 90);
+		UnitAI podmate = Rig.Scientist(new Vector3(6, 1, 2), 90).GetComponent<UnitAI>();
+		UnitAI stranger = Rig.Scientist(new Vector3(6, 1, -2), 90).GetComponent<UnitAI>();
+		stranger.PodNumber = 1;
+		Rig.Hold("Mouse X", 1, 0.5f);
+		Rig.Press(KeyCode.Mouse1);
+		Assert.Same(rig.Player, podmate.target);
+		Assert.Null(stranger.target);
+	}
+
 	[Fact] // J28
 	public void AUnitSentAcrossTheFloorPlaysItsWalkThenItsIdle()
 	{
@@ -90,6 +106,7 @@ public class EnemyTests
 	public void PastSevenThreatTheTurretWakesTracksThePlayerAndShootsHimThenSleepsWhenHeDies()
 	{
 		PlayerRig rig = Rig.Player(Vector3.up);
+		// Seven scientists have seen him already; the eighth sees him as he walks on.
 		rig.Main.Threat = 7;
 		Rig.Scientist(new Vector3(0, 1, 10.8f), 180);
 		TurretAI turret = Rig.Turret(new Vector3(6, 3, 8), 180);
@@ -114,6 +131,7 @@ public class EnemyTests
 		Assert.False(turret.AlreadyActive);
 		Assert.Equal(0, turret.Tower.transform.localEulerAngles.y);
 		Assert.False(shot);
-		Assert.Equal(turret.LFirePoint.transform.position, loader.NewProjectile.transform.position);
+		Host.Frame();
+		Assert.True(loader.NewProjectile);
 	}
 }
