@@ -158,11 +158,11 @@ public class PlayerTests
 	public void ShotsFlashAndBloodTheScreenDeathRespawnsThePlayerAndHealthRegrows()
 	{
 		GameObject clone = Fragment();
-		rig.Main.Threat = 2;
 		GameObject shooter = Rig.Scientist(new Vector3(-3, 1, 0), 90);
 		Assert.True(Until(() => Drawn(clone.GetComponent<Health>().HitFlashClone)));
-		Until(() => !clone);
 		Assert.Equal(1, rig.Main.Threat);
+		Until(() => !clone);
+		Assert.Equal(0, rig.Main.Threat);
 		Assert.True(Until(() => Drawn(rig.Health.HitFlash)));
 		Assert.Equal(0.5f, Host.Draws.Find(d => d.texture == rig.Health.BloodSplash).color.a, 2);
 		Rig.Hold("Mouse X", -1, 0.5f);
