@@ -22,8 +22,8 @@ public static partial class Rig
 
 	public static AudioClip Sound(string name, float length = 1f) { return new AudioClip(name, length); }
 
-	/// <summary>Gives every unset public texture and sound of the script a blank placeholder named after the field.</summary>
-	public static T Placeholders<T>(T script) where T : Component
+	/// <summary>Gives every unset public texture and sound of the script (or of a class it holds) a blank placeholder named after the field.</summary>
+	public static T Placeholders<T>(T script) where T : class
 	{
 		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 		{
@@ -73,9 +73,9 @@ public static partial class Rig
 		return anim;
 	}
 
-	public static Renderer Shown(GameObject go, int materials = 1)
+	public static Renderer Shown(GameObject go, int materials = 1, bool skinned = false)
 	{
-		var r = go.AddComponent<MeshRenderer>();
+		Renderer r = skinned ? (Renderer)go.AddComponent<SkinnedMeshRenderer>() : go.AddComponent<MeshRenderer>();
 		r.materials = new Material[materials];
 		for (int i = 0; i < materials; i++)
 			r.materials[i] = new Material(go.name + " " + i);
@@ -249,10 +249,11 @@ public static partial class Rig
 		return c;
 	}
 
-	/// <summary>A scientist, Scientist_v3, facing the given yaw, with its gun, scanner and tag highlight.</summary>
-	public static GameObject Scientist(Vector3 position, float yaw = 0)
+	/// <summary>A scientist, Scientist_v3, facing the given yaw, with its gun, scanner and tag highlight; or its prefab.</summary>
+	public static GameObject Scientist(Vector3 position, float yaw = 0, bool prefab = false)
 	{
-		GameObject s = Make("Scientist_v3", position, null, "Scientist");
+		GameObject s = prefab ? Host.Prefab("Scientist_v3") : Make("Scientist_v3", position);
+		s.tag = "Scientist";
 		s.layer = EnemyLayer;
 		s.transform.rotation = Quaternion.Euler(0, yaw, 0);
 		Transform t = s.transform;

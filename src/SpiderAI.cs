@@ -399,7 +399,7 @@ public class SpiderAI : Unit
 				CloneAI Ref2ClAI = Ref2PlyrUM.Clone1ForSwitching.GetComponent<CloneAI>();
 				if (Ref2ClAI.CloneSpeed == 2) {
 					if (Vector3.Distance(Ref2PlyrUM.Clone1ForSwitching.collider.bounds.center, HookUps.Core.transform.position) < ListeningRange && Target != Player) {
-						Target = Clone;
+						Target = Ref2PlyrUM.Clone1ForSwitching;
 					}
 				}
 			}
@@ -567,8 +567,28 @@ public class SpiderAI : Unit
 		Invoke("BeamFiring", 0.3f);
 	}
 
-	IEnumerator BeamFiring() {
-		yield return null;
+	// One pulse of the beam: a cast toward the target, and Damage to all with Health within BeamBlastRadius of where it lands.
+	void BeamFiring() {
+		if (!Target) {
+			return;
+		}
+		if (HookUps.BeamFire) {
+			Instantiate(HookUps.BeamFire, HookUps.BSpiderFirePoint.transform.position, Quaternion.identity);
+		}
+		HookUps.Spidey.PlayOneShot(HookUps.FireBeam);
+		RaycastHit BeamColHit;
+		if (Physics.SphereCast(HookUps.BSpiderFirePoint.transform.position, BeamRadius, Target.collider.bounds.center - HookUps.BSpiderFirePoint.transform.position, out BeamColHit, BeamRange)) {
+			Instantiate(HookUps.BeamExplosion, BeamColHit.point, Quaternion.identity);
+			HookUps.Spidey.PlayOneShot(HookUps.BeamHit);
+			SpiderBlastRadiusList.Clear();
+			foreach (Collider Blasted in Physics.OverlapSphere(BeamColHit.point, BeamBlastRadius)) {
+				Health BlastHealth = Blasted.GetComponent<Health>();
+				if (BlastHealth) {
+					SpiderBlastRadiusList.Add(Blasted.gameObject);
+					BlastHealth.Damage(Damage, 0f);
+				}
+			}
+		}
 	}
 
 	IEnumerator Wander() //patrols from node to node while there is no target

@@ -1,0 +1,166 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The spider boss, its door and its music: J30 and J31, and the rules of the fight.</summary>
+public class SpiderTests
+{
+	public SpiderTests() { Rig.Reset(); }
+
+	// The player on a catwalk above the spider's floor, too high for it to see, facing a wall to fragment onto.
+	static PlayerRig Catwalk()
+	{
+		Rig.Floor();
+		Rig.Box("Catwalk", new Vector3(0, 1, 0), new Vector3(4, 2, 4));
+		Rig.Box("Wall", new Vector3(0, 3.5f, 1.8f), new Vector3(4, 3, 0.2f));
+		return Rig.Player(new Vector3(0, 3, 0));
+	}
+
+	// Fragments a clone onto the wall and sends it running: d-pad up twice.
+	static GameObject RunningClone(PlayerRig rig)
+	{
+		Rig.Hold("Fragment", 1, 0.1f);
+		Rig.Frames(2);
+		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
+		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
+		return rig.Main.Clone1ForSwitching;
+	}
+
+	static GameObject Await(string name)
+	{
+		for (int i = 0; i < 600 && !GameObject.Find(name); i++)
+			Host.Frame();
+		return GameObject.Find(name);
+	}
+
+	[Fact] // J30
+	public void SpiderPatrolsThenHearsTheRunningCloneAndShootsItWithBothGunsAndItsScientists()
+	{
+		PlayerRig rig = Catwalk();
+		SpiderAI spider = Rig.Spider(new Vector3(4, 0, -2), new Vector3(4, 0, 4), new Vector3(4, 0, -2));
+		SpiderAI.Attachables h = spider.HookUps;
+		Host.Run(1.5f);
+		Assert.Same(spider.NodesArray[1], spider.TargetNode);
+		Assert.Same(spider.NodesArray[0], spider.LastNode);
+		Assert.Null(spider.Target);
+
+		GameObject clone = RunningClone(rig);
+		Host.Run(0.1f);
+		Assert.Same(clone, spider.Target);
+		Vector3 first = Await("FireEffect(Clone)").transform.position;
+		Host.Run(0.6f);
+		Assert.True(Vector3.Distance(h.LSpiderFirePoint.transform.position, first) < 0.1f);
+		Assert.True(Vector3.Distance(h.RSpiderFirePoint.transform.position, GameObject.Find("FireEffect(Clone)").transform.position) < 0.1f);
+		Assert.Equal(2, h.Spidey.played.Count(c => c == h.Firing));
+		Assert.InRange(clone.GetComponent<Health>().health, 8, 9);
+		Assert.Same(clone, spider.SummonedScientist.Single().GetComponent<UnitAI>().target);
+	}
+
+	[Fact] // J31
+	public void TheBossMusicStartsInTheArenaAndTheBossDoorOpensOnceTheSpiderIsDead()
+	{
+		Rig.Floor();
+		Rig.Player(new Vector3(0, 1, 0));
+		Rig.BossMusic(new Vector3(0, 1, 2));
+		BossDoor door = Rig.BossDoor(new Vector3(0, 1, 4));
+		SpiderAI spider = Rig.Spider(new Vector3(0, 0, 20));
+		Input.SetKey(KeyCode.W, true);
+		Host.Run(0.5f);
+		Input.SetKey(KeyCode.W, false);
+		Host.Frame();
+		Assert.Equal("Boss_Music", AudioController.Music);
+		float rising = AudioController.GetCategoryVolume("Music");
+		Assert.InRange(rising, 0.15f, 0.5f);
+		Assert.True(AudioController.IsPlaying("Negative_Beep"));
+		Assert.False(door.Open);
+		Assert.True(door.LockSign.activeSelf && !door.UnlockSign.activeSelf);
+
+		spider.DeathRoutine();
+		Host.Run(0.5f);
+		Assert.True(door.Open && door.UnlockSign.activeSelf && !door.LockSign.activeSelf);
+		Assert.True(door.Door.animation.IsPlaying("Door_Open"));
+		Assert.Contains(door.Door_OpenSFX, door.audio.played);
+		Assert.Null(GameObject.Find("env_bossSign"));
+		Assert.NotNull(GameObject.Find("env_bossSign_unlocked"));
+		Assert.InRange(AudioController.GetCategoryVolume("Music"), 0f, rising - 0.05f);
+	}
+
+	[Fact]
+	public void AtLowCoreHealthTheBeamBlastsTheCloneAndThePlayerBesideIt()
+	{
+		PlayerRig rig = Catwalk();
+		SpiderAI spider = Rig.Spider(new Vector3(4, 0, -1));
+		spider.CoreHealth = 2;
+		GameObject clone = RunningClone(rig);
+		Assert.NotNull(Await("BeamExplosion(Clone)"));
+		Assert.NotNull(GameObject.Find("BeamFire(Clone)"));
+		Host.Run(0.3f);
+		Assert.Contains(spider.HookUps.FireBeam, spider.HookUps.Spidey.played);
+		Assert.Contains(spider.HookUps.BeamHit, spider.HookUps.Spidey.played);
+		Assert.True(rig.Health.Dead);
+		Assert.Contains(clone, spider.SpiderBlastRadiusList);
+	}
+
+	// The spider in the middle of its floor, the player far behind it, out of its sight and hearing.
+	static SpiderAI Arena()
+	{
+		Rig.Floor();
+		Rig.Player(new Vector3(0, 1, -20));
+		return Rig.Spider(Vector3.zero);
+	}
+
+	[Fact]
+	public void TheShieldBlocksHitsAndWithItDownALegHitCripplesAllLegsUntilFourSecondsAfterAHeadHit()
+	{
+		SpiderAI spider = Arena();
+		SpiderAI.Attachables h = spider.HookUps;
+		Host.Run(0.5f);
+		spider.TakeDamage(h.FRLeg);
+		Assert.True(spider.FRLegB && spider.FLLegB && spider.BRLegB && spider.BLLegB);
+		spider.BreakShield();
+		Assert.False(h.Shield.activeSelf);
+		spider.TakeDamage(h.BLLeg);
+		Assert.False(spider.FRLegB || spider.FLLegB || spider.BRLegB || spider.BLLegB);
+		Assert.Same(h.FRLeg.GetComponent<SkinnedMeshRenderer>().materials[1], h.FRLeg.renderer.material);
+		Assert.NotNull(h.BRLegSteamhold);
+		Host.Run(0.2f);
+		Assert.True(spider.animation.IsPlaying("Spider_Collapse") && h.Head.animation.IsPlaying("Head_Collapse"));
+		Assert.False(h.FLLeg.collider.enabled || h.Core.collider.enabled);
+		spider.TakeDamage(h.Head);
+		Assert.Equal(3, spider.CoreHealth);
+		Host.Run(1f);
+		spider.TakeDamage(h.Head);
+		Assert.Equal(2, spider.CoreHealth);
+		Host.Run(3.9f);
+		Assert.False(spider.ShieldActive || spider.FRLegB);
+		Host.Run(0.2f);
+		Assert.True(spider.FRLegB && spider.FLLegB && spider.BRLegB && spider.BLLegB);
+		Assert.True(spider.ShieldActive && h.Shield.activeSelf);
+		Assert.False(h.FRLegSteamhold);
+		spider.TakeDamage(h.FRLeg);
+		Assert.True(spider.FRLegB);
+	}
+
+	[Fact]
+	public void HeadHitsDrainTheCoreToDeathWhichBlowsUpItsScientists()
+	{
+		SpiderAI spider = Arena();
+		SpiderAI.Attachables h = spider.HookUps;
+		Host.Run(1.2f);
+		GameObject scientist = spider.SummonedScientist.Single();
+		spider.BreakShield();
+		spider.TakeDamage(h.FRLeg);
+		Host.Run(1.5f);
+		spider.TakeDamage(h.Head);
+		spider.TakeDamage(h.Head);
+		Assert.Equal(1, spider.CoreHealth);
+		spider.TakeDamage(h.Head);
+		Host.Frame();
+		Assert.False(spider);
+		Assert.False(scientist);
+		Assert.NotNull(GameObject.Find("RagScientist(Clone)"));
+		Assert.NotNull(GameObject.Find("DeathExplosion(Clone)"));
+		Assert.NotEqual(Vector3.zero, GameObject.Find("DHeadLeg(Clone)").rigidbody.velocity);
+		Assert.True(AudioController.IsPlaying("Bot_Explosion"));
+	}
+}
