@@ -32,7 +32,7 @@ public static partial class Rig
 		h.Shield = Make("ShieldSphere", t.TransformPoint(new Vector3(0, 1.5f, 0)), s, "ShieldSphere");
 		h.Shield.AddComponent<SphereCollider>().radius = 2.5f;
 		h.SteamParticle = Host.Prefab("SteamParticle");
-		h.FireEffect = Effect("FireEffect", 0.3f);
+		h.FireEffect = Effect("SpiderFire", 0.3f);
 		h.WorldHitEffect = Effect("WorldHitEffect");
 		h.BeamCharge = Effect("BeamCharge");
 		h.BeamFire = Effect("BeamFire");

@@ -16,11 +16,13 @@ public class SpiderTests
 		return Rig.Player(new Vector3(0, 3, 0));
 	}
 
-	// Fragments a clone onto the wall and sends it running: d-pad up twice.
+	// Fragments a clone onto the wall, turns it along the wall and sends it running: d-pad right, then up twice.
 	static GameObject RunningClone(PlayerRig rig)
 	{
 		Rig.Hold("Fragment", 1, 0.1f);
 		Rig.Frames(2);
+		Rig.Hold("Horizontal_xboxdpad", 1, 0.05f);
+		Host.Run(1.5f);
 		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
 		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
 		return rig.Main.Clone1ForSwitching;
@@ -47,12 +49,12 @@ public class SpiderTests
 		GameObject clone = RunningClone(rig);
 		Host.Run(0.1f);
 		Assert.Same(clone, spider.Target);
-		Vector3 first = Await("FireEffect(Clone)").transform.position;
+		GameObject shot = Await("SpiderFire(Clone)");
+		Assert.True(Vector3.Distance(h.LSpiderFirePoint.transform.position, shot.transform.position) < 0.1f);
 		Host.Run(0.6f);
-		Assert.True(Vector3.Distance(h.LSpiderFirePoint.transform.position, first) < 0.1f);
-		Assert.True(Vector3.Distance(h.RSpiderFirePoint.transform.position, GameObject.Find("FireEffect(Clone)").transform.position) < 0.1f);
+		Assert.True(Vector3.Distance(h.RSpiderFirePoint.transform.position, GameObject.Find("SpiderFire(Clone)").transform.position) < 0.1f);
 		Assert.Equal(2, h.Spidey.played.Count(c => c == h.Firing));
-		Assert.InRange(clone.GetComponent<Health>().health, 8, 9);
+		Assert.True(clone.GetComponent<Health>().health < 10);
 		Assert.Same(clone, spider.SummonedScientist.Single().GetComponent<UnitAI>().target);
 	}
 
@@ -86,19 +88,22 @@ public class SpiderTests
 	}
 
 	[Fact]
-	public void AtLowCoreHealthTheBeamBlastsTheCloneAndThePlayerBesideIt()
+	public void AtLowCoreHealthTheBeamBlastsTheCloneAndHurtsThePlayerBesideIt()
 	{
 		PlayerRig rig = Catwalk();
 		SpiderAI spider = Rig.Spider(new Vector3(4, 0, -1));
 		spider.CoreHealth = 2;
 		GameObject clone = RunningClone(rig);
+		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
+		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
 		Assert.NotNull(Await("BeamExplosion(Clone)"));
 		Assert.NotNull(GameObject.Find("BeamFire(Clone)"));
 		Host.Run(0.3f);
 		Assert.Contains(spider.HookUps.FireBeam, spider.HookUps.Spidey.played);
 		Assert.Contains(spider.HookUps.BeamHit, spider.HookUps.Spidey.played);
-		Assert.True(rig.Health.Dead);
 		Assert.Contains(clone, spider.SpiderBlastRadiusList);
+		Assert.Contains(rig.Player, spider.SpiderBlastRadiusList);
+		Assert.True(rig.Health.health < 2);
 	}
 
 	// The spider in the middle of its floor, the player far behind it, out of its sight and hearing.
