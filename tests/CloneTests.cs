@@ -69,4 +69,19 @@ public class CloneTests
 		Assert.True(AudioController.IsPlaying("Explosion"));
 		Assert.NotNull(GameObject.Find("SuicideBlast(Clone)"));
 	}
+
+	[Fact]
+	public void TheBombNeedsFourClonesBothWhenPressedAndWhenItGoesOff()
+	{
+		rig.Main.ClonesAvailable = 3;
+		Rig.Press("Defragment");
+		Assert.False(rig.RightHand.animation.IsPlaying("RHand_Detonate"));
+
+		rig.Main.ClonesAvailable = 4;
+		Rig.Press("Defragment");
+		rig.Main.ClonesAvailable = 3;
+		Host.Run(1.5f);
+		Assert.True(scientist && clone);
+		Assert.Equal(3, rig.Main.ClonesAvailable);
+	}
 }

@@ -67,6 +67,32 @@ public class PlayerTests
 		Assert.False(rig.Main.InAssassinRange);
 	}
 
+	[Fact]
+	public void TheSurfaceInViewDecidesWhereTheCloneStands()
+	{
+		GameObject wall = GameObject.Find("Wall");
+		wall.tag = "CantSpawn";
+		Assert.Null(Fragment());
+		Assert.True(Drawn(rig.Clones.CantSpawnReticle));
+
+		wall.tag = "Scaffold";
+		Assert.Equal(new Vector3(0, 1.7f, 1.7f), Fragment().transform.position);
+
+		Rig.Box("Ceiling", new Vector3(0, 3.5f, 0), new Vector3(4, 1, 4));
+		Rig.Hold("Mouse Y", 1, 0.5f);
+		Assert.InRange(Fragment().transform.position.y, 0.79f, 0.81f);
+	}
+
+	[Fact]
+	public void ClonesEarnedStayWithinFourAndDeathLeavesOne()
+	{
+		for (int i = 0; i < 5; i++)
+			rig.Main.Currency();
+		Assert.Equal(4, rig.Main.ClonesAvailable);
+		rig.Health.Damage(10, 0);
+		Assert.Equal(1, rig.Main.ClonesAvailable);
+	}
+
 	[Fact] // J13
 	public void RecallWavesTheHandsThenRemovesTheCloneWithTheRetractParticlesAndTheSnap()
 	{
