@@ -146,6 +146,21 @@ public class SpiderTests
 		Assert.True(spider.FRLegB);
 	}
 
+	[Fact] // J25, at the boss
+	public void ACloneBombBesideTheSpiderBreaksItsShield()
+	{
+		Rig.Floor();
+		PlayerRig rig = Rig.Player(new Vector3(0, 1, -4.2f));
+		SpiderAI spider = Rig.Spider(Vector3.zero);
+		Host.Run(0.2f);
+		Rig.Hold("Fragment", 1, 0.1f);
+		Assert.True(rig.Main.Clone1ForSwitching);
+		rig.Main.ClonesAvailable = 4;
+		Rig.Press("Defragment");
+		Host.Run(1.2f);
+		Assert.False(spider.ShieldActive || spider.HookUps.Shield.activeSelf);
+	}
+
 	[Fact]
 	public void HeadHitsDrainTheCoreToDeathWhichBlowsUpItsScientists()
 	{
