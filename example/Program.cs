@@ -21,9 +21,7 @@ public static class Program
 		UnitMain player = GameObject.Find("Player_v5").GetComponent<UnitMain>();
 
 		Console.WriteLine("Fragment: the player looks at the wall and pulls the trigger.");
-		Rig.Hold("Fragment", 1, 0.1f);
-		Rig.Frames(2);
-		GameObject clone = GameObject.FindGameObjectWithTag("Clone1");
+		GameObject clone = Rig.Fragment();
 		Console.WriteLine(clone ? "  clone made: " + clone.name + " at " + clone.transform.position : "  no clone made");
 
 		Console.WriteLine("Assimilate: the player turns right to face the scientist's back and presses it.");

@@ -134,6 +134,25 @@ public static partial class Rig
 		Host.Frame();
 	}
 
+	/// <summary>Runs frames until the condition holds, for at most a minute of play; says whether it came to hold.</summary>
+	public static bool Until(System.Func<bool> done)
+	{
+		for (int i = 0; i < 3600 && !done(); i++)
+			Host.Frame();
+		return done();
+	}
+
+	/// <summary>Pulls the fragment trigger; returns the clone it made, or null.</summary>
+	public static GameObject Fragment()
+	{
+		Hold("Fragment", 1, 0.1f);
+		Frames(2);
+		return GameObject.FindGameObjectWithTag("Clone1");
+	}
+
+	/// <summary>Whether the GUI drew the texture in the last frame.</summary>
+	public static bool Drawn(Texture texture) { return Host.Draws.Exists(d => d.texture == texture); }
+
 	/// <summary>Clicks the left mouse button at a screen point (pixels, from the bottom left).</summary>
 	public static void Click(float x, float y)
 	{

@@ -17,9 +17,7 @@ public class CloneTests
 		// To the player's right, facing away from him and from the clone he fragments onto the wall.
 		scientist = Rig.Scientist(new Vector3(3, 1, 0), 90);
 		Host.Run(0.2f);
-		Rig.Hold("Fragment", 1, 0.1f);
-		Rig.Frames(2);
-		clone = rig.Main.Clone1ForSwitching;
+		clone = Rig.Fragment();
 	}
 
 	[Fact] // J24

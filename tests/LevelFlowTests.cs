@@ -6,8 +6,6 @@ public class LevelFlowTests
 {
 	public LevelFlowTests() { Rig.Reset(); }
 
-	static bool Drawn(Texture t) { return Host.Draws.Exists(d => d.texture == t); }
-
 	static OptionsManager Options(bool invert, float sensitivity)
 	{
 		OptionsManager options = ((GameObject)Object.Instantiate(Rig.OptionsMaker())).GetComponent<OptionsManager>();
@@ -21,9 +19,9 @@ public class LevelFlowTests
 	{
 		GameStart start = Rig.Placeholders(Rig.Make("GameStart", Vector3.zero).AddComponent<GameStart>());
 		Host.Run(5f);
-		Assert.True(Drawn(start.VFSslate) && !Drawn(start.TitleSlate));
+		Assert.True(Rig.Drawn(start.VFSslate) && !Rig.Drawn(start.TitleSlate));
 		Host.Run(5f);
-		Assert.True(Drawn(start.TitleSlate) && !Drawn(start.VFSslate));
+		Assert.True(Rig.Drawn(start.TitleSlate) && !Rig.Drawn(start.VFSslate));
 		Assert.Equal(0, Application.loadedLevel);
 		Host.Run(0.3f);
 		Assert.Equal(1, Application.loadedLevel);
@@ -215,12 +213,12 @@ public class LevelFlowTests
 		Assert.InRange(Alpha(credits.Logo), 0.45f, 0.55f);
 		Host.Run(3.5f);
 		Assert.InRange(Alpha(credits.Logo), 0.45f, 0.55f);
-		Assert.False(Drawn(credits.Black));
+		Assert.False(Rig.Drawn(credits.Black));
 		Host.Run(1.5f);
-		Assert.False(Drawn(credits.Logo) || credits.BlackPlane.renderer.enabled);
+		Assert.False(Rig.Drawn(credits.Logo) || credits.BlackPlane.renderer.enabled);
 		Assert.InRange(Alpha(credits.Black), 0.65f, 0.85f);
 		Host.Run(3f);
-		Assert.False(Drawn(credits.Black));
+		Assert.False(Rig.Drawn(credits.Black));
 		CreditSwitcher roll = credits.GetComponent<CreditSwitcher>();
 		Host.Run(10f);
 		Assert.Same(roll.Credit2, roll.Creditos.mainTexture);
@@ -294,7 +292,7 @@ public class LevelFlowTests
 		Host.Run(1f);
 		Assert.True(end.EscapeDoor.animation.IsPlaying("EscapeShuttle_Anim"));
 		Host.Run(3.8f);
-		Assert.True(end.Smoke1.particleEmitter.emit && !Drawn(end.Black));
+		Assert.True(end.Smoke1.particleEmitter.emit && !Rig.Drawn(end.Black));
 		Host.Run(1.5f);
 		Assert.InRange(Alpha(end.Black), 0.4f, 0.5f);
 		Host.Run(1f);

@@ -16,30 +16,11 @@ public class PlayerTests
 		Host.Run(0.2f);
 	}
 
-	static bool Drawn(Texture t) { return Host.Draws.Exists(d => d.texture == t); }
-
-	/// <summary>Runs frames until the condition holds, for at most a minute of play; says whether it came to hold.</summary>
-	static bool Until(System.Func<bool> done)
-	{
-		for (int i = 0; i < 3600 && !done(); i++)
-			Host.Frame();
-		return done();
-	}
-
-	static GameObject Fragment()
-	{
-		Rig.Hold("Fragment", 1, 0.1f);
-		Rig.Frames(2);
-		return GameObject.FindGameObjectWithTag("Clone1");
-	}
-
 	[Fact] // J12
 	public void FragmentMakesOneCloneOnTheWallInViewAndOutOfRangeShowsTheReticle()
 	{
 		Rig.Hold("Mouse X", 1, 0.1f);
-		Rig.Hold("Fragment", 1, 0.1f);
-		Rig.Frames(2);
-		GameObject clone = GameObject.FindGameObjectWithTag("Clone1");
+		GameObject clone = Rig.Fragment();
 		Assert.Equal("player_Subject12(Clone)", clone.name);
 		Assert.InRange(clone.transform.position.z, 1.19f, 1.21f);
 		Assert.InRange(clone.transform.eulerAngles.y, -0.01f, 0.01f);
@@ -49,7 +30,7 @@ public class PlayerTests
 		Rig.Hold("Fragment", 1, 0.1f);
 		Assert.False(clone);
 		Assert.Null(GameObject.FindGameObjectWithTag("Clone1"));
-		Assert.True(Drawn(rig.Clones.RangeReticle));
+		Assert.True(Rig.Drawn(rig.Clones.RangeReticle));
 	}
 
 	[Fact] // J15
@@ -58,7 +39,7 @@ public class PlayerTests
 		GameObject scientist = Rig.Scientist(new Vector3(3, 1, 0), 90);
 		Rig.Hold("Mouse X", 1, 0.5f);
 		Assert.True(rig.Main.InAssassinRange);
-		Assert.True(Drawn(rig.Main.crosshairOut) && Drawn(rig.Main.AssimilationPopup_alt));
+		Assert.True(Rig.Drawn(rig.Main.crosshairOut) && Rig.Drawn(rig.Main.AssimilationPopup_alt));
 		Rig.Press(KeyCode.Mouse1);
 		Rig.Frames(30);
 		Assert.False(scientist);
@@ -72,15 +53,15 @@ public class PlayerTests
 	{
 		GameObject wall = GameObject.Find("Wall");
 		wall.tag = "CantSpawn";
-		Assert.Null(Fragment());
-		Assert.True(Drawn(rig.Clones.CantSpawnReticle));
+		Assert.Null(Rig.Fragment());
+		Assert.True(Rig.Drawn(rig.Clones.CantSpawnReticle));
 
 		wall.tag = "Scaffold";
-		Assert.Equal(new Vector3(0, 1.7f, 1.7f), Fragment().transform.position);
+		Assert.Equal(new Vector3(0, 1.7f, 1.7f), Rig.Fragment().transform.position);
 
 		Rig.Box("Ceiling", new Vector3(0, 3.5f, 0), new Vector3(4, 1, 4));
 		Rig.Hold("Mouse Y", 1, 0.5f);
-		Assert.InRange(Fragment().transform.position.y, 0.79f, 0.81f);
+		Assert.InRange(Rig.Fragment().transform.position.y, 0.79f, 0.81f);
 	}
 
 	[Fact]
@@ -96,7 +77,7 @@ public class PlayerTests
 	[Fact] // J13
 	public void RecallWavesTheHandsThenRemovesTheCloneWithTheRetractParticlesAndTheSnap()
 	{
-		GameObject clone = Fragment();
+		GameObject clone = Rig.Fragment();
 		Vector3 at = clone.transform.position;
 		Rig.Press("Recall");
 		Assert.True(rig.RightHand.animation.IsPlaying("RHand_Recall") && rig.LeftHand.animation.IsPlaying("LHand_Recall"));
@@ -115,7 +96,7 @@ public class PlayerTests
 		Rig.Box("FarWall", new Vector3(7, 1.5f, 0), new Vector3(0.2f, 3, 4));
 		rig.Clones.CloneRange = 8;
 		Rig.Hold("Mouse X", 1, 0.5f);
-		GameObject clone = Fragment();
+		GameObject clone = Rig.Fragment();
 		Vector3 from = rig.Player.transform.position, to = clone.transform.position;
 		GameObject victim = Rig.Scientist(new Vector3(3, 1, 0), 60);
 		Host.Run(0.5f);
@@ -142,13 +123,13 @@ public class PlayerTests
 		Host.Run(0.2f);
 		Assert.True(rig.Main.PlayerGrounded);
 		Input.SetKey(KeyCode.W, true);
-		Until(() => !scientist);
+		Rig.Until(() => !scientist);
 		Input.SetKey(KeyCode.W, false);
 		Assert.NotNull(GameObject.Find("RagScientist(Clone)"));
 		Assert.True(AudioController.IsPlaying("Enemy_Death"));
 		Host.Run(0.2f);
 		Assert.False(rig.Main.PlayerGrounded);
-		Until(() => rig.Main.PlayerGrounded);
+		Rig.Until(() => rig.Main.PlayerGrounded);
 		Assert.InRange(rig.Player.transform.position.y, 1f, 1.5f);
 	}
 
@@ -160,52 +141,52 @@ public class PlayerTests
 			Rig.Scientist(new Vector3(1.5f + i, 1, 0), 90);
 		Rig.Hold("Mouse X", 1, 0.5f);
 		UnitMain m = rig.Main;
-		Assert.True(Drawn(m.crosshairOut) && Drawn(m.AssimilationPopup_alt) && Drawn(m.BombConsole) && Drawn(m.RTrigger_alt));
+		Assert.True(Rig.Drawn(m.crosshairOut) && Rig.Drawn(m.AssimilationPopup_alt) && Rig.Drawn(m.BombConsole) && Rig.Drawn(m.RTrigger_alt));
 		Rig.Press(KeyCode.Mouse1);
 		Rig.Frames(20);
-		Assert.True(Drawn(m.crosshairIn) && Drawn(m.FourClones) && !Drawn(m.BombBButton_alt));
+		Assert.True(Rig.Drawn(m.crosshairIn) && Rig.Drawn(m.FourClones) && !Rig.Drawn(m.BombBButton_alt));
 		Host.Run(1f);
-		Assert.True(Drawn(m.BombBButton_alt));
+		Assert.True(Rig.Drawn(m.BombBButton_alt));
 
 		Rig.Hold("Mouse X", -1, 0.5f);
-		Fragment();
+		Rig.Fragment();
 		Input.SetKey(KeyCode.UpArrow, true);
 		Host.Frame();
-		Assert.True(Drawn(m.PiPBlack) && Drawn(m.PiPDpadUp) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x < 0);
+		Assert.True(Rig.Drawn(m.PiPBlack) && Rig.Drawn(m.PiPDpadUp) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x < 0);
 		Input.SetJoystickNames("Pad");
 		Host.Run(0.5f);
-		Assert.True(!Drawn(m.PiPBlack) && Drawn(m.CloneControls) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x == 0);
+		Assert.True(!Rig.Drawn(m.PiPBlack) && Rig.Drawn(m.CloneControls) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x == 0);
 
 		Rig.Press(KeyCode.Escape);
-		Assert.False(Drawn(m.crosshairIn) || Drawn(m.BombConsole));
+		Assert.False(Rig.Drawn(m.crosshairIn) || Rig.Drawn(m.BombConsole));
 	}
 
 	[Fact] // J18
 	public void ShotsFlashAndBloodTheScreenDeathRespawnsThePlayerAndHealthRegrows()
 	{
-		GameObject clone = Fragment();
+		GameObject clone = Rig.Fragment();
 		GameObject shooter = Rig.Scientist(new Vector3(-3, 1, 0), 90);
-		Assert.True(Until(() => Drawn(clone.GetComponent<Health>().HitFlashClone)));
+		Assert.True(Rig.Until(() => Rig.Drawn(clone.GetComponent<Health>().HitFlashClone)));
 		Assert.Equal(1, rig.Main.Threat);
-		Until(() => !clone);
+		Rig.Until(() => !clone);
 		Assert.Equal(0, rig.Main.Threat);
-		Assert.True(Until(() => Drawn(rig.Health.HitFlash)));
+		Assert.True(Rig.Until(() => Rig.Drawn(rig.Health.HitFlash)));
 		Assert.Equal(0.5f, Host.Draws.Find(d => d.texture == rig.Health.BloodSplash).color.a, 2);
 		Rig.Hold("Mouse X", -1, 0.5f);
-		Until(() => rig.Health.Dead);
+		Rig.Until(() => rig.Health.Dead);
 		Assert.Equal(new Vector3(0, 1.5f, 0), rig.Player.transform.position);
 		Assert.Equal(0f, rig.Player.transform.eulerAngles.y, 2);
 		Assert.Equal(0, rig.Main.Threat);
 		Assert.Null(shooter.GetComponent<UnitAI>().target);
 		Host.Run(1.6f);
-		Assert.True(Drawn(rig.Health.DeathBackground) && Drawn(rig.Health.Restart1Tex) && Drawn(rig.Health.Restart2Tex) && Drawn(rig.Health.Restart3Tex));
+		Assert.True(Rig.Drawn(rig.Health.DeathBackground) && Rig.Drawn(rig.Health.Restart1Tex) && Rig.Drawn(rig.Health.Restart2Tex) && Rig.Drawn(rig.Health.Restart3Tex));
 
 		Rig.Hold("Mouse X", -1, 0.5f);
 		Rig.Press(KeyCode.Mouse1);
 		Host.Run(8f);
 		Assert.False(shooter);
 		Assert.Equal(2f, rig.Health.health);
-		Assert.False(Drawn(rig.Health.DeathBackground));
+		Assert.False(Rig.Drawn(rig.Health.DeathBackground));
 	}
 
 	[Fact] // J19
@@ -214,7 +195,7 @@ public class PlayerTests
 		Rig.CheckPoint(new Vector3(3, 1, 0), 90);
 		Rig.KillVolume(new Vector3(7, 1, 0), new Vector3(1, 2, 4));
 		Input.SetKey(KeyCode.D, true);
-		Until(() => rig.Health.Dead);
+		Rig.Until(() => rig.Health.Dead);
 		Assert.InRange(Vector3.Distance(new Vector3(3, 1.5f, 0), rig.Player.transform.position), 0, 0.2f);
 		Assert.Equal(90f, rig.Player.transform.eulerAngles.y, 2);
 	}
@@ -222,15 +203,15 @@ public class PlayerTests
 	[Fact] // J20
 	public void WalkingIntoTheKillVolumeKillsThePlayerAndTheResetTakesTheClone()
 	{
-		GameObject clone = Fragment();
+		GameObject clone = Rig.Fragment();
 		Rig.KillVolume(new Vector3(0, 1, -3), new Vector3(4, 2, 1));
 		Input.SetKey(KeyCode.S, true);
-		Until(() => rig.Health.Dead);
+		Rig.Until(() => rig.Health.Dead);
 		Input.SetKey(KeyCode.S, false);
 		Host.Frame();
 		Assert.InRange(Vector3.Distance(new Vector3(0, 1.5f, 0), rig.Player.transform.position), 0, 0.2f);
 		Assert.Equal(2f, rig.Health.health);
-		Assert.True(Drawn(rig.Health.DeathBackground));
+		Assert.True(Rig.Drawn(rig.Health.DeathBackground));
 		Assert.False(clone);
 	}
 
@@ -247,9 +228,9 @@ public class PlayerTests
 		Assert.Equal(1f, rig.Player.transform.position.y, 3);
 
 		Rig.Press("Jump");
-		Until(() => !rig.Controller.Grounded);
+		Rig.Until(() => !rig.Controller.Grounded);
 		Assert.InRange(rig.Player.transform.position.y, 1.5f, 1.7f);
-		Until(() => rig.Player.transform.position.y <= 1.001f);
+		Rig.Until(() => rig.Player.transform.position.y <= 1.001f);
 		Assert.True(rig.Controller.Grounded);
 
 		Input.SetButton("Crouch", true);
@@ -263,7 +244,7 @@ public class PlayerTests
 	{
 		Assert.Equal("Level_Music", AudioController.Music);
 		Assert.True(AudioController.IsPlaylistPlaying());
-		Fragment();
+		Rig.Fragment();
 		Assert.True(AudioController.IsPlaying("Fragment"));
 		Rig.Press("Recall");
 		Assert.True(AudioController.IsPlaying("Recall"));
@@ -287,7 +268,7 @@ public class PlayerTests
 		Host.Run(0.3f);
 		Assert.True(right.IsPlaying("WalkRHand") && left.IsPlaying("WalkLHand"));
 		Input.SetKey(KeyCode.D, false);
-		Assert.True(Until(() => right.IsPlaying("Idle") && left.IsPlaying("Idle")));
+		Assert.True(Rig.Until(() => right.IsPlaying("Idle") && left.IsPlaying("Idle")));
 
 		ScrollRight effect = rig.RightHand.GetComponent<ScrollRight>();
 		ScrollLeft effectLeft = rig.LeftHand.GetComponent<ScrollLeft>();

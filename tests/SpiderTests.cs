@@ -19,20 +19,12 @@ public class SpiderTests
 	// Fragments a clone onto the wall, turns it along the wall and sends it running: d-pad right, then up twice.
 	static GameObject RunningClone(PlayerRig rig)
 	{
-		Rig.Hold("Fragment", 1, 0.1f);
-		Rig.Frames(2);
+		Rig.Fragment();
 		Rig.Hold("Horizontal_xboxdpad", 1, 0.05f);
 		Host.Run(1.5f);
 		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
 		Rig.Hold("Vertical_xboxdpad", 1, 0.05f);
 		return rig.Main.Clone1ForSwitching;
-	}
-
-	static GameObject Await(string name)
-	{
-		for (int i = 0; i < 600 && !GameObject.Find(name); i++)
-			Host.Frame();
-		return GameObject.Find(name);
 	}
 
 	[Fact] // J30
@@ -49,7 +41,8 @@ public class SpiderTests
 		GameObject clone = RunningClone(rig);
 		Host.Run(0.1f);
 		Assert.Same(clone, spider.Target);
-		GameObject shot = Await("SpiderFire(Clone)");
+		Rig.Until(() => GameObject.Find("SpiderFire(Clone)"));
+		GameObject shot = GameObject.Find("SpiderFire(Clone)");
 		Assert.True(Vector3.Distance(h.LSpiderFirePoint.transform.position, shot.transform.position) < 0.1f);
 		Host.Run(0.6f);
 		Assert.True(Vector3.Distance(h.RSpiderFirePoint.transform.position, GameObject.Find("SpiderFire(Clone)").transform.position) < 0.1f);
@@ -96,7 +89,7 @@ public class SpiderTests
 		GameObject clone = RunningClone(rig);
 		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
 		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
-		Assert.NotNull(Await("BeamExplosion(Clone)"));
+		Assert.True(Rig.Until(() => GameObject.Find("BeamExplosion(Clone)")));
 		Assert.NotNull(GameObject.Find("BeamFire(Clone)"));
 		Host.Run(0.3f);
 		Assert.Contains(spider.HookUps.FireBeam, spider.HookUps.Spidey.played);
@@ -153,8 +146,7 @@ public class SpiderTests
 		PlayerRig rig = Rig.Player(new Vector3(0, 1, -4.2f));
 		SpiderAI spider = Rig.Spider(Vector3.zero);
 		Host.Run(0.2f);
-		Rig.Hold("Fragment", 1, 0.1f);
-		Assert.True(rig.Main.Clone1ForSwitching);
+		Assert.NotNull(Rig.Fragment());
 		rig.Main.ClonesAvailable = 4;
 		Rig.Press("Defragment");
 		Host.Run(1.2f);

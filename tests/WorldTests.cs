@@ -13,8 +13,6 @@ public class WorldTests
 		rig = Rig.Player(new Vector3(0, 1, 0));
 	}
 
-	static bool Drawn(Texture t) { return Host.Draws.Exists(d => d.texture == t); }
-
 	[Fact] // J32
 	public void WalkingThroughADoorwayOpensAndClosesItsDoorAndAStoryTriggerShowsItsPromptForThreeSeconds()
 	{
@@ -30,10 +28,10 @@ public class WorldTests
 
 		Rig.Walk(KeyCode.W, 0.3f);
 		Assert.True(rig.Main.triggers.Trigger1);
-		Assert.True(Drawn(rig.Main.RTrigger_alt));
+		Assert.True(Rig.Drawn(rig.Main.RTrigger_alt));
 		Host.Run(3f);
 		Assert.False(rig.Main.triggers.Trigger1);
-		Assert.False(Drawn(rig.Main.RTrigger_alt));
+		Assert.False(Rig.Drawn(rig.Main.RTrigger_alt));
 	}
 
 	[Fact] // J33
@@ -44,7 +42,7 @@ public class WorldTests
 		PickUp door = button.ReftoPickup;
 		Assert.True(AudioController.IsPlaying("Negative_Beep"));
 		Assert.False(door.Open);
-		Assert.True(Drawn(rig.Main.Interact_alt));
+		Assert.True(Rig.Drawn(rig.Main.Interact_alt));
 
 		Rig.Press(KeyCode.Alpha6);
 		Assert.False(door.LOCKED);
@@ -52,7 +50,7 @@ public class WorldTests
 		Assert.True(AudioController.IsPlaying("Button_Boop"));
 		Assert.True(door.UnlockSign.activeSelf && button.UnlockedComp.activeSelf);
 		Assert.False(door.LockSign.activeSelf || button.LockedComp.activeSelf);
-		Assert.False(Drawn(rig.Main.Interact_alt));
+		Assert.False(Rig.Drawn(rig.Main.Interact_alt));
 	}
 
 	[Fact] // J34
@@ -193,14 +191,14 @@ public class WorldTests
 	{
 		Rig.Doorway(new Vector3(0, 1, 3), 4);
 		Rig.Walk(KeyCode.W, 0.3f);
-		Assert.True(Drawn(rig.Main.Xbutton_alt));
+		Assert.True(Rig.Drawn(rig.Main.Xbutton_alt));
 		Host.Run(5f);
 		Assert.False(rig.Main.triggers.Trigger4);
-		Assert.True(Drawn(rig.Main.Ybutton_alt));
+		Assert.True(Rig.Drawn(rig.Main.Ybutton_alt));
 		Host.Run(8f);
-		Assert.False(rig.Main.triggers.Trigger5 || Drawn(rig.Main.Ybutton_alt));
+		Assert.False(rig.Main.triggers.Trigger5 || Rig.Drawn(rig.Main.Ybutton_alt));
 		Rig.Walk(KeyCode.S, 0.6f);
 		Rig.Walk(KeyCode.W, 0.6f);
-		Assert.False(rig.Main.triggers.Trigger4 || Drawn(rig.Main.Xbutton_alt));
+		Assert.False(rig.Main.triggers.Trigger4 || Rig.Drawn(rig.Main.Xbutton_alt));
 	}
 }
