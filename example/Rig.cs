@@ -101,6 +101,15 @@ public static partial class Rig
 		return Player(new Vector3(0, 1, 0));
 	}
 
+	/// <summary>Loads level 2 as the room and returns its player.</summary>
+	public static PlayerRig LoadRoom()
+	{
+		PlayerRig built = null;
+		Host.Levels[2] = () => built = Room();
+		Host.Load(2);
+		return built;
+	}
+
 	// Input, as a player gives it between frames.
 
 	public static void Frames(int count)

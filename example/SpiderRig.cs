@@ -70,7 +70,7 @@ public static partial class Rig
 	{
 		BossDoor door = Placeholders(Trigger("BossDoorTrigger", position, new Vector3(4, 2, 2)).AddComponent<BossDoor>());
 		door.gameObject.AddComponent<AudioSource>();
-		Clips(Make("Door_01_BOSS", position + new Vector3(0, 0.5f, 1.5f)), 1f, "Door_Idle", "Door_Open", "Door_Close");
+		Door(position + new Vector3(0, 0.5f, 1.5f), null, "Door_01_BOSS");
 		door.LockSign = Make("LockSign", position + new Vector3(2.5f, 1, 1));
 		door.UnlockSign = Make("UnlockSign", position + new Vector3(2.5f, 1, 1));
 		Make("env_bossSign", position + new Vector3(-2.5f, 1, 1));

@@ -13,9 +13,9 @@ public static partial class Rig
 	}
 
 	/// <summary>A door with its idle, open and close clips.</summary>
-	public static GameObject Door(Vector3 position, GameObject parent)
+	public static GameObject Door(Vector3 position, GameObject parent, string name = "Door")
 	{
-		GameObject door = Make("Door", position, parent);
+		GameObject door = Make(name, position, parent);
 		Clips(door, 1f, "Door_Idle", "Door_Open", "Door_Close");
 		return door;
 	}

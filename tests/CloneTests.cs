@@ -10,10 +10,7 @@ public class CloneTests
 	public CloneTests()
 	{
 		Rig.Reset();
-		PlayerRig built = null;
-		Host.Levels[2] = () => built = Rig.Room();
-		Host.Load(2);
-		rig = built;
+		rig = Rig.LoadRoom();
 		// To the player's right, facing away from him and from the clone he fragments onto the wall.
 		scientist = Rig.Scientist(new Vector3(3, 1, 0), 90);
 		Host.Run(0.2f);

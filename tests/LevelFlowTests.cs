@@ -52,9 +52,7 @@ public class LevelFlowTests
 	[Fact] // J5
 	public void MouseTurnsTheBodyAndPitchesTheCameraInvertedAndScaledByTheOptions()
 	{
-		PlayerRig rig = null;
-		Host.Levels[2] = () => rig = Rig.Room();
-		Host.Load(2);
+		PlayerRig rig = Rig.LoadRoom();
 		Host.Frame();
 		Rig.Hold("Mouse X", 1, 0.5f);
 		Assert.InRange(rig.Player.transform.eulerAngles.y, 89f, 91f);
@@ -175,9 +173,7 @@ public class LevelFlowTests
 	[Fact] // J8
 	public void PauseStopsTimeAndItsMenuResumesOrExitsToTheMenu()
 	{
-		PlayerRig rig = null;
-		Host.Levels[2] = () => rig = Rig.Room();
-		Host.Load(2);
+		PlayerRig rig = Rig.LoadRoom();
 		Host.Run(0.2f);
 		PauseMenu pause = rig.Pause;
 		Rig.Press(KeyCode.Escape);

@@ -9,10 +9,7 @@ public class PlayerTests
 	public PlayerTests()
 	{
 		Rig.Reset();
-		PlayerRig built = null;
-		Host.Levels[2] = () => built = Rig.Room();
-		Host.Load(2);
-		rig = built;
+		rig = Rig.LoadRoom();
 		Host.Run(0.2f);
 	}
 

@@ -59,10 +59,7 @@ public class SpiderTests
 		Rig.BossMusic(new Vector3(0, 1, 2));
 		BossDoor door = Rig.BossDoor(new Vector3(0, 1, 4));
 		SpiderAI spider = Rig.Spider(new Vector3(0, 0, 20));
-		Input.SetKey(KeyCode.W, true);
-		Host.Run(0.5f);
-		Input.SetKey(KeyCode.W, false);
-		Host.Frame();
+		Rig.Walk(KeyCode.W, 0.5f);
 		Assert.Equal("Boss_Music", AudioController.Music);
 		float rising = AudioController.GetCategoryVolume("Music");
 		Assert.InRange(rising, 0.15f, 0.5f);
