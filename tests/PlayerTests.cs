@@ -54,7 +54,7 @@ public class PlayerTests
 		Assert.True(Rig.Drawn(rig.Clones.CantSpawnReticle));
 
 		wall.tag = "Scaffold";
-		Assert.Equal(new Vector3(0, 1.7f, 1.7f), Rig.Fragment().transform.position);
+		Assert.Equal(new Vector3(0, 1.78f, 1.7f), Rig.Fragment().transform.position);
 
 		Rig.Box("Ceiling", new Vector3(0, 3.5f, 0), new Vector3(4, 1, 4));
 		Rig.Hold("Mouse Y", 1, 0.5f);
@@ -114,20 +114,27 @@ public class PlayerTests
 	[Fact] // J16
 	public void WalkingOffALedgeOntoAScientistStompsHimAndThePlayerLandsGrounded()
 	{
-		Rig.Box("Ledge", new Vector3(0, 1, -3), new Vector3(2, 2, 2));
-		rig.Player.transform.position = new Vector3(0, 3, -3); // as if the level started him on it
-		GameObject scientist = Rig.Scientist(new Vector3(0, 1, -1));
-		Host.Run(0.2f);
-		Assert.True(rig.Main.PlayerGrounded);
-		Input.SetKey(KeyCode.W, true);
+		// The room's floor ends 1 m behind the player; a ledge goes on 2 m more, 2.3 m above a pit floor.
+		GameObject.Find("Floor").transform.position = new Vector3(0, -0.5f, 29);
+		Rig.Box("Ledge", new Vector3(0, -0.5f, -2), new Vector3(2, 1, 2));
+		Rig.Box("PitFloor", new Vector3(0, -2.8f, -15), new Vector3(60, 1, 30));
+		GameObject scientist = Rig.Scientist(new Vector3(0, -1.3f, -3.7f));
+		Input.SetKey(KeyCode.S, true);
+		Rig.Until(() => rig.Player.transform.position.z < -3.3f);
+		Input.SetKey(KeyCode.S, false);
 		Rig.Until(() => !scientist);
-		Input.SetKey(KeyCode.W, false);
 		Assert.NotNull(GameObject.Find("RagScientist(Clone)"));
 		Assert.True(AudioController.IsPlaying("Enemy_Death"));
-		Host.Run(0.2f);
+		// His centre is past the edge, so he falls ever faster while he still stands on it.
+		Host.Run(1f);
+		Assert.Equal(1.08f, rig.Player.transform.position.y, 3);
 		Assert.False(rig.Main.PlayerGrounded);
+		Input.SetKey(KeyCode.S, true);
 		Rig.Until(() => rig.Main.PlayerGrounded);
-		Assert.InRange(rig.Player.transform.position.y, 1f, 1.5f);
+		Input.SetKey(KeyCode.S, false);
+		Host.Run(1f);
+		Assert.Equal(-1.22f, rig.Player.transform.position.y, 3);
+		Assert.True(rig.Main.PlayerGrounded);
 	}
 
 	[Fact] // J17
@@ -222,18 +229,18 @@ public class PlayerTests
 		Assert.InRange(rig.Player.transform.position.x, 3.6f, 3.9f);
 		Rig.Hold("Horizontal_xbox", 1, 0.5f);
 		Assert.InRange(rig.Player.transform.position.z, -3.9f, -3.6f);
-		Assert.Equal(1f, rig.Player.transform.position.y, 3);
+		Assert.Equal(1.08f, rig.Player.transform.position.y, 3);
 
 		Rig.Press("Jump");
 		Rig.Until(() => !rig.Controller.Grounded);
-		Assert.InRange(rig.Player.transform.position.y, 1.5f, 1.7f);
-		Rig.Until(() => rig.Player.transform.position.y <= 1.001f);
+		Assert.InRange(rig.Player.transform.position.y, 1.58f, 1.78f);
+		Rig.Until(() => rig.Player.transform.position.y <= 1.081f);
 		Assert.True(rig.Controller.Grounded);
 
 		Input.SetButton("Crouch", true);
 		Host.Run(1f);
 		Assert.Equal(1f, rig.Player.GetComponent<CharacterController>().height);
-		Assert.Equal(0.5f, rig.Player.transform.position.y, 3);
+		Assert.Equal(0.58f, rig.Player.transform.position.y, 3);
 	}
 
 	[Fact] // J22

@@ -108,11 +108,11 @@ public class WorldToolsTests
 		UnitPlayer player = Rig.UnitPlayer(new Vector3(0, 1, 0));
 		UnitDiablo unit = Rig.UnitDiablo(new Vector3(-3, 0, 3));
 		Host.Frame();
-		// The bottom edge of the 60 degree view from 1.7 m meets the floor 2.94 m ahead.
+		// The bottom edge of the 60 degree view from 1.78 m (the controller rests its skin width up) meets the floor 3.08 m ahead.
 		Rig.Click(512, 0);
 		Host.Run(1f);
 		Assert.InRange(unit.transform.position.x, -0.01f, 0.01f);
-		Assert.InRange(unit.transform.position.z, 2.93f, 2.95f);
+		Assert.InRange(unit.transform.position.z, 3.07f, 3.09f);
 
 		Input.SetButton("Fire1", true);
 		Host.Run(0.5f);
@@ -122,6 +122,18 @@ public class WorldToolsTests
 		Host.Run(1f);
 		Assert.InRange(GameObject.Find("WorldHitEffect(Clone)").transform.position.z, 9.89f, 9.91f);
 		Assert.True(player.grounded);
+
+		Input.SetButton("Fire1", false);
+		float top = 0;
+		Rig.Press("Jump");
+		Rig.Until(() =>
+		{
+			top = Mathf.Max(top, player.transform.position.y);
+			return player.grounded;
+		});
+		Assert.InRange(top, 2.2f, 2.4f);
+		Host.Run(1f);
+		Assert.InRange(player.transform.position.y, 1.07f, 1.09f);
 	}
 
 	[Fact] // J46

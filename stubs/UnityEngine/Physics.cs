@@ -47,28 +47,30 @@ namespace UnityEngine
 		public float radius = 0.5f, height = 2;
 		protected override Vector3 Size { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
 
-		/// <summary>Moves by motion, one axis at a time (up and down first), stopping against solid colliders in the way.</summary>
+		/// <summary>The gap the controller keeps from the solids it touches.</summary>
+		public float skinWidth = 0.08f;
+
+		/// <summary>Moves by motion, one axis at a time (up and down first); each step stops at the first solid collider in its way, skinWidth short of it.</summary>
 		public void Move(Vector3 motion)
 		{
 			foreach (int i in new[] { 1, 2, 0 })
 			{
-				if (motion[i] == 0)
+				float sign = Math.Sign(motion[i]), travel = Math.Abs(motion[i]);
+				if (sign == 0)
 					continue;
-				Vector3 step = Vector3.zero;
-				step[i] = motion[i];
-				transform.position += step;
+				Bounds me = bounds;
 				foreach (Collider other in Physics.Solid(this))
 				{
-					Bounds me = bounds, it = other.bounds;
-					float[] depth = new float[3];
+					Bounds it = other.bounds;
+					bool inTheWay = (it.center[i] - me.center[i]) * sign > 0;
 					for (int a = 0; a < 3; a++)
-						depth[a] = me.extents[a] + it.extents[a] - Math.Abs(me.center[a] - it.center[a]);
-					if (depth[0] > 1e-4f && depth[1] > 1e-4f && depth[2] > 1e-4f)
-					{
-						step[i] = -Math.Sign(motion[i]) * Math.Min(depth[i], Math.Abs(motion[i]));
-						transform.position += step;
-					}
+						inTheWay &= a == i || me.extents[a] + it.extents[a] - Math.Abs(me.center[a] - it.center[a]) > 1e-4f;
+					if (inTheWay)
+						travel = Math.Min(travel, (it.center[i] - me.center[i]) * sign - me.extents[i] - it.extents[i] - skinWidth);
 				}
+				Vector3 step = Vector3.zero;
+				step[i] = sign * travel;
+				transform.position += step;
 			}
 		}
 	}
