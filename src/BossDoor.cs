@@ -32,6 +32,7 @@ public class BossDoor : MonoBehaviour {
 	 
 	 
 	public bool Open, DoorWorking;
+	public float DoorTimer;
 	public bool LOCKED = true;
 	public List<GameObject> ALLTHEBOBS = new List<GameObject>();
 	
@@ -68,8 +69,8 @@ public class BossDoor : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider Entered){
 		for( int X = 0; X < Admittance.Length; X++){
-			// A move is allowed only while DoorWorking is false, and each open or close sets it to
-			// true.
+			// A move is allowed only while DoorWorking is false; each open or close sets it to
+			// true, and Update clears it 0.5 s later.
 			if(Admittance[X] == Entered.name && !DoorWorking && !Open && !LOCKED){
 				Door.animation.Play("Door_Open");
 				Open = true;
@@ -114,6 +115,15 @@ public class BossDoor : MonoBehaviour {
 	}
 	
 	void Update () {
+		if (DoorWorking)
+		{
+			DoorTimer = DoorTimer + Time.deltaTime;
+			if (DoorTimer >= 0.5f)
+			{
+				DoorTimer = 0;
+				DoorWorking = false;
+			}
+		}
 		ALLTHEBOBS.RemoveAll( item => item == null );
 		
 		//=============================================

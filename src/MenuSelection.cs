@@ -157,6 +157,7 @@ public class MenuSelection : MonoBehaviour {
 		               if (AtFront)
 						{
 							Ref2Options.Once = true;
+							Ref2Options.Once2 = true;
 							
 							// SetmenuLoaction is set when switching screens, so each screen opens
 							// with its first entry selected.
@@ -436,7 +437,8 @@ public class MenuSelection : MonoBehaviour {
 				        }
                     }
 		// This is a separate if, so the frame AtFront hands over to options also runs the options
-		// logic, reading the Jump or Return state that just switched screens.
+		// logic; it selects Invert first, which toggles only on a press, so the release that just
+		// switched screens does nothing here.
 		if(AtOptions){
 							
 			if (SetmenuLoaction)
@@ -663,7 +665,7 @@ public class MenuSelection : MonoBehaviour {
 						}
 						
 						// KEYBOARD //
-						if (Input.GetKeyUp(KeyCode.Return) && menuLocation == 0)
+						if (Input.GetKeyDown(KeyCode.Return) && menuLocation == 0)
 						{
 							AudioController.Play("Button_Boop");
 							if (!Checked.renderer.enabled){
@@ -678,8 +680,8 @@ public class MenuSelection : MonoBehaviour {
 							}
 						}
 						
-						// Return steps sensitivity and goes back on key press, while invert
-						// toggles on key release above.
+						// Return steps sensitivity and goes back on key press, as invert
+						// toggles on key press above.
 						if (Input.GetKeyDown(KeyCode.Return))
 						{
 							if (menuLocation == 1)

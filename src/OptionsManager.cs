@@ -25,8 +25,8 @@ public class OptionsManager : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Settings are pushed once per level index (2 and 3). Each Once flag is never reset, so
-		// reloading the same level does not reapply them. Throws if Player_v5 or FPSCamera is
+		// Settings are pushed once per level index (2 and 3). The main menu re-arms both Once
+		// flags, so each play-through gets them. Throws if Player_v5 or FPSCamera is
 		// missing from the scene.
 		if (Once && Application.loadedLevel == 2) 
 		{

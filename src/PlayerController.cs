@@ -93,6 +93,10 @@ public class PlayerController : MonoBehaviour
 		{
 			StartCoroutine(Crouching());
 		}
+		else if (!Input.GetButton("Crouch"))
+		{
+			Pcontroller.height = StrandingHeight;
+		}
 		
 		if (Grounded)
 		{

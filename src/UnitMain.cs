@@ -340,14 +340,14 @@ public override void Update()
 		}
 	}
 	
-	// The keyboard arrows are crossed over against the pad axis here (LeftArrow sets DpadRight);
+	// Each keyboard arrow pairs with the pad direction that turns the clone the same way;
 	// the PiP overlay reads these flags directly.
-	if(Input.GetAxisRaw("Horizontal_xboxdpad") == 1 || Input.GetKey(KeyCode.LeftArrow))
+	if(Input.GetAxisRaw("Horizontal_xboxdpad") == 1 || Input.GetKey(KeyCode.RightArrow))
 	{
 		DpadRight = true;
 		DpadLeft = false;
 	}
-	else if (Input.GetAxisRaw("Horizontal_xboxdpad") == -1 || Input.GetKey(KeyCode.RightArrow))
+	else if (Input.GetAxisRaw("Horizontal_xboxdpad") == -1 || Input.GetKey(KeyCode.LeftArrow))
 	{
 		DpadLeft = true;
 		DpadRight = false;

@@ -28,25 +28,36 @@ public class LevelFlowTests
 	}
 
 	[Fact] // J4
-	public void OptionsSurviveTheLoadAndReachBothMouseLooks()
+	public void OptionsSurviveTheLoadAndReachBothMouseLooksOnEveryPlayThrough()
 	{
-		OptionsManager options = Options(true, 0.35f);
+		MenuSelection menu = null;
 		PlayerRig rig = null;
+		Host.Levels[1] = () => menu = Rig.Menu();
 		Host.Levels[2] = () => rig = Rig.Room();
 		Host.Levels[3] = () => rig = Rig.Room();
-		Host.Frame();
-		Application.LoadLevel(2);
-		Rig.Frames(2);
-		Assert.Same(options, GameObject.Find("OptionsManager(Clone)").GetComponent<OptionsManager>());
-		Assert.True(rig.CameraLook.InvertAxis);
-		Assert.Equal(0.35f, rig.CameraLook.SensitivityAmt);
-		Assert.Equal(0.35f, rig.BodyLook.SensitivityAmt);
+		for (int play = 0; play < 2; play++)
+		{
+			Host.Load(1);
+			Rig.Frames(3);
+			// Options opens on Low; Jump ticks Invert, Defragment goes back and Jump starts.
+			Rig.Press(KeyCode.DownArrow);
+			Rig.Press("Jump");
+			Rig.Press("Jump");
+			Rig.Press("Defragment");
+			Rig.Press("Jump");
+			Rig.Frames(2);
+			Assert.Equal(2, Application.loadedLevel);
+			Assert.Same(menu.Options, GameObject.Find("OptionsManager(Clone)"));
+			Assert.True(rig.CameraLook.InvertAxis);
+			Assert.Equal(0.35f, rig.CameraLook.SensitivityAmt);
+			Assert.Equal(0.35f, rig.BodyLook.SensitivityAmt);
 
-		options.SensitivityAmt = 1f;
-		Application.LoadLevel(3);
-		Rig.Frames(2);
-		Assert.Equal(1f, rig.BodyLook.SensitivityAmt);
-		Assert.Equal(1f, rig.CameraLook.SensitivityAmt);
+			Application.LoadLevel(3);
+			Rig.Frames(2);
+			Assert.True(rig.CameraLook.InvertAxis);
+			Assert.Equal(0.35f, rig.BodyLook.SensitivityAmt);
+			Assert.Equal(0.35f, rig.CameraLook.SensitivityAmt);
+		}
 	}
 
 	[Fact] // J5
@@ -135,6 +146,9 @@ public class LevelFlowTests
 		Rig.Point(menu.OptionsCam, menu.ReturnButton);
 		Rig.Press(KeyCode.Return);
 		Assert.True(menu.MenuCam.enabled && menu.AtFront);
+		Rig.Point(menu.MenuCam, menu.OptionsButton);
+		Rig.Press(KeyCode.Return);
+		Assert.True(menu.AtOptions && !options.InvertAxis && menu.Unchecked.renderer.enabled);
 	}
 
 	[Fact] // J6

@@ -154,6 +154,10 @@ public class PlayerTests
 
 		Rig.Hold("Mouse X", -1, 0.5f);
 		Rig.Fragment();
+		Input.SetKey(KeyCode.RightArrow, true);
+		Host.Frame();
+		Assert.True(Rig.Drawn(m.PiPDpadRight) && !Rig.Drawn(m.PiPDpadLeft));
+		Input.SetKey(KeyCode.RightArrow, false);
 		Input.SetKey(KeyCode.UpArrow, true);
 		Host.Frame();
 		Assert.True(Rig.Drawn(m.PiPBlack) && Rig.Drawn(m.PiPDpadUp) && Host.Draws.Find(d => d.texture == m.PiPBackgroundTexture).rect.x < 0);
@@ -220,7 +224,7 @@ public class PlayerTests
 	}
 
 	[Fact] // J21
-	public void KeysAndTheStickWalkTheWayThePlayerFacesJumpRisesAndFallsAndCrouchLowers()
+	public void KeysAndTheStickWalkTheWayThePlayerFacesJumpRisesAndFallsAndCrouchLowersUntilLetGo()
 	{
 		Rig.Hold("Mouse X", 1, 0.5f);
 		Input.SetKey(KeyCode.W, true);
@@ -241,6 +245,10 @@ public class PlayerTests
 		Host.Run(1f);
 		Assert.Equal(1f, rig.Player.GetComponent<CharacterController>().height);
 		Assert.Equal(0.58f, rig.Player.transform.position.y, 3);
+		Input.SetButton("Crouch", false);
+		Host.Run(0.5f);
+		Assert.Equal(2f, rig.Player.GetComponent<CharacterController>().height);
+		Assert.Equal(1.08f, rig.Player.transform.position.y, 3);
 	}
 
 	[Fact] // J22

@@ -52,7 +52,7 @@ public class SpiderTests
 	}
 
 	[Fact] // J31
-	public void TheBossMusicStartsInTheArenaAndTheBossDoorOpensOnceTheSpiderIsDead()
+	public void TheBossMusicStartsInTheArenaAndTheBossDoorOpensOnceTheSpiderIsDeadAndClosesBehindHim()
 	{
 		Rig.Floor();
 		Rig.Player(new Vector3(0, 1, 0));
@@ -75,6 +75,11 @@ public class SpiderTests
 		Assert.Null(GameObject.Find("env_bossSign"));
 		Assert.NotNull(GameObject.Find("env_bossSign_unlocked"));
 		Assert.InRange(AudioController.GetCategoryVolume("Music"), 0f, rising - 0.05f);
+
+		Rig.Walk(KeyCode.W, 0.5f);
+		Assert.False(door.Open);
+		Assert.True(door.Door.animation.IsPlaying("Door_Close"));
+		Assert.Contains(door.Door_CloseSFX, door.audio.played);
 	}
 
 	[Fact]
