@@ -53,13 +53,14 @@ namespace UnityEngine
 		/// <summary>Moves by motion, one axis at a time (up and down first); each step stops at the first solid collider in its way, skinWidth short of it.</summary>
 		public void Move(Vector3 motion)
 		{
+			List<Collider> solids = Physics.Solid(this);
 			foreach (int i in new[] { 1, 2, 0 })
 			{
 				float sign = Math.Sign(motion[i]), travel = Math.Abs(motion[i]);
 				if (sign == 0)
 					continue;
 				Bounds me = bounds;
-				foreach (Collider other in Physics.Solid(this))
+				foreach (Collider other in solids)
 				{
 					Bounds it = other.bounds;
 					bool inTheWay = (it.center[i] - me.center[i]) * sign > 0;
