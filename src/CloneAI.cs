@@ -143,7 +143,7 @@ public class CloneAI : Unit
             // 8% of the gap closes each frame.
             transform.rotation = Quaternion.Slerp(transform.rotation, GoalRotation, Time.deltaTime * 5);
 
-            if (Mathf.Abs(transform.eulerAngles.y - GoalRotation.y) < 5)
+            if (Quaternion.Angle(transform.rotation, GoalRotation) < 5)
                 {
                     transform.rotation = GoalRotation;
                 }

@@ -123,20 +123,20 @@ public class Clones : MonoBehaviour {
 					Vector3 zfn;
 					
 					// Snaps this object's yaw to the nearest quarter turn, for example 100 degrees
-					// gives 90. Fractional yaws in gaps such as 45.5 fall through to zero.
-					if((VectorToRotate.y >= 0 && VectorToRotate.y <= 45) || (VectorToRotate.y >= 316 && VectorToRotate.y <= 360))
+					// gives 90 and 45.5 gives 90.
+					if((VectorToRotate.y >= 0 && VectorToRotate.y <= 45) || (VectorToRotate.y > 315 && VectorToRotate.y <= 360))
 					{
 						zfn = new Vector3(0, 0 , 0);
 					}
-					else if(VectorToRotate.y >= 46 && VectorToRotate.y <= 135)
+					else if(VectorToRotate.y > 45 && VectorToRotate.y <= 135)
 					{
 						zfn = new Vector3(0, 90, 0);
 					}
-					else if(VectorToRotate.y >= 136 && VectorToRotate.y <= 225)
+					else if(VectorToRotate.y > 135 && VectorToRotate.y <= 225)
 					{
 						zfn = new Vector3(0 ,180, 0);
 					}
-					else if(VectorToRotate.y >= 226 && VectorToRotate.y <= 315)
+					else if(VectorToRotate.y > 225 && VectorToRotate.y <= 315)
 					{
 						zfn = new Vector3(0 ,270, 0);
 					}
@@ -169,13 +169,12 @@ public class Clones : MonoBehaviour {
 
     void OnGUI()
     {
-        // The rect is 0.65 of the texture size but is offset by only 0.25, so it is not exactly
-        // centred.
-        Rect RectDisp = new Rect(Screen.width * 0.5f - RangeReticle.width * 0.25f, Screen.height * 0.5f - RangeReticle.height * 0.25f, RangeReticle.width * 0.65f, RangeReticle.height * 0.65f); ;
+        // The rect is 0.65 of the texture size, offset by half of that, so it is centred.
+        Rect RectDisp = new Rect(Screen.width * 0.5f - RangeReticle.width * 0.325f, Screen.height * 0.5f - RangeReticle.height * 0.325f, RangeReticle.width * 0.65f, RangeReticle.height * 0.65f); ;
         if (ShowReticle)
             GUI.DrawTexture(RectDisp, RangeReticle);
 
-        Rect RectDisp2 = new Rect(Screen.width * 0.5f - CantSpawnReticle.width * 0.25f, Screen.height * 0.5f - CantSpawnReticle.height * 0.25f, CantSpawnReticle.width * 0.65f, CantSpawnReticle.height * 0.65f);
+        Rect RectDisp2 = new Rect(Screen.width * 0.5f - CantSpawnReticle.width * 0.325f, Screen.height * 0.5f - CantSpawnReticle.height * 0.325f, CantSpawnReticle.width * 0.65f, CantSpawnReticle.height * 0.65f);
         if (ShowReticle2)
             GUI.DrawTexture(RectDisp2, CantSpawnReticle);
 

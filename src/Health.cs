@@ -229,6 +229,8 @@ public class Health : MonoBehaviour {
 			// Damage must run before the flash state resets so HealthFade records the health left
 			// after this hit.
 			HealthFade = health;
+			// The hit sound plays once per hit, not on each GUI pass of the flash.
+			AudioController.Play("PlayerHit");
 			bStartTimer = true;
 			fadecounter = 1;
 			fAlpha = 0;
@@ -369,9 +371,6 @@ public class Health : MonoBehaviour {
 				Rect BloodFlash = new Rect(Screen.width * 0f, Screen.height * 0f, width, height);
 				GUI.DrawTexture(BloodFlash, HitFlash, ScaleMode.StretchToFill);
 				
-				// Called on every OnGUI pass while bDamaged is true, so the sound is requested
-				// more than once per frame.
-				AudioController.Play("PlayerHit");
 				c.a = 1.0f;
 				GUI.color = c;
 			}

@@ -17,6 +17,9 @@ public class MURDERvolume : MonoBehaviour {
 	void OnTriggerEnter ( Collider Entered){
 		// Matches by object name, so the player object must be named exactly as the Player string.
 		if(Player == Entered.name){
+			// The player's Health is taken from what entered when Start found none.
+			if(!Ref2Health)
+				Ref2Health = Entered.GetComponent<Health>();
 			// 1000 damage is far above any max health, so the player always dies.
 			Ref2Health.Damage(1000, 0);
 		}

@@ -142,6 +142,7 @@ public class MenuSelection : MonoBehaviour {
  		{
 			Ref2Options = Options.GetComponent<OptionsManager>();
 			Ref2Options.SensitivityAmt = MedSens;
+			Sensitivity = 1;
 			Ref2Options.InvertAxis = false;
 			Once = false;
 		}

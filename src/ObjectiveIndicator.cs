@@ -23,6 +23,10 @@ public class ObjectiveIndicator : MonoBehaviour {
 	/// 2, so 10 units away gives scale 1 and anything under 5 units stays at 0.5.
 	/// </summary>
 	void LateUpdate(){
+		// A player spawned after Start is looked up here, and nothing faces a missing one.
+		if (!Player)
+			Player = GameObject.FindGameObjectWithTag ("Player");
+		if (Player)
 			transform.LookAt(Player.transform.position);
 		if (OI && Player){
 		distance=(Vector3.Distance(OI.transform.position,Player.transform.position));
@@ -44,7 +48,7 @@ public class ObjectiveIndicator : MonoBehaviour {
 	{
 		while (true)
 		{
-		 	if (renderer.enabled){
+		 	if (renderer.enabled && Player){
 			RaycastHit CheckforScaff;
 			if (Physics.Raycast(transform.position + new Vector3(0,1,0), Player.collider.bounds.center + new Vector3(0,0.8f,0) - (transform.position + new Vector3(0,1,0)), 
 			out CheckforScaff, 75f, playerMask.value)){

@@ -71,8 +71,8 @@ public class PickUp : MonoBehaviour
 	
 	void OnTriggerEnter(Collider Enter)
 	{
-		// A loop over names. The locked-door beep sits inside the loop, so it sounds once per
-		// Admittance entry, four times per entry.
+		// A loop over names. The locked-door beep comes after the loop, so it sounds once per
+		// entry.
 		for(int i = 0; i < Admittance.Length; i++)
 		{
 			
@@ -98,13 +98,13 @@ public class PickUp : MonoBehaviour
 				}
 			}
 			
-			if (Enter.name == Player.name && TriggerNumber == 0 && LOCKED == true)
-			{
-				AudioController.Play("Negative_Beep");
-			}
-			
 		}
 		
+		if (Enter.name == Player.name && TriggerNumber == 0 && LOCKED == true)
+		{
+			AudioController.Play("Negative_Beep");
+		}
+			
 	}
 	
 	/// <summary>

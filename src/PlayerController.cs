@@ -72,10 +72,10 @@ public class PlayerController : MonoBehaviour
 			
 			
 			
+			// Sideways input is scaled by MaxSidewaysMovement, forward by MaxForwardMovement and
+			// backward by MaxBackwardMovement.
+			InputVector = Vector3.Scale(InputVector, new Vector3(MaxSidewaysMovement, 1, InputVector.z < 0 ? MaxBackwardMovement : MaxForwardMovement));
 			InputVector = transform.TransformDirection(InputVector);
-			// Every direction is scaled by MaxForwardMovement; the sideways and backward limits do
-			// not take effect.
-			InputVector *= (MaxForwardMovement);
 		}
 		if (CanControls && Grounded && Input.GetButtonDown("Jump"))
 		{	
@@ -105,7 +105,7 @@ public class PlayerController : MonoBehaviour
 		else
 		{
 			// In the air, gravity compounds by 1.1 each frame; for example, 9.81 becomes about
-			// 25.4 after 10 frames. It resets when grounded.
+			// 25.4 after 10 frames. It resets when grounded, and the fall it gives is capped below.
 			ApplGrav *= GravModifier;
 		}
 
@@ -114,6 +114,8 @@ public class PlayerController : MonoBehaviour
 			// InputVector is rebuilt each frame only while CanControls is true; otherwise the old
 			// vector, gravity included, keeps accumulating.
 			InputVector.y -= ApplGrav * Time.deltaTime;
+			// The fall never passes MaxFallSpeed, TempSpeed times that in units per second.
+			InputVector.y = Mathf.Max(InputVector.y, -MaxFallSpeed);
 		}
 		Pcontroller.Move(InputVector*TempSpeed*Time.deltaTime);
 	}

@@ -42,9 +42,8 @@ public class RigidBodyController : MonoBehaviour
 		CurrentSpeedX = transform.InverseTransformDirection(Playerbody.velocity).x;
 		CurrentSpeedZ = transform.InverseTransformDirection(Playerbody.velocity).z;
 		CurrentSpeedY = transform.InverseTransformDirection(Playerbody.velocity).y;
-		// This sums signed components before taking the absolute value, so opposite motions
-		// cancel: local (3, 0, -3) gives 0, not a speed of about 4.2.
-		CurrentSpeedTotal = CurrentSpeedX + CurrentSpeedY + CurrentSpeedZ;
+		// The speed is the velocity's length, so local (3, 0, -3) gives about 4.2.
+		CurrentSpeedTotal = Playerbody.velocity.magnitude;
 		CurrentSpeedTotal = Mathf.Abs (CurrentSpeedTotal);
 		/// controls
 		//forward W
@@ -136,7 +135,7 @@ public class RigidBodyController : MonoBehaviour
 		// drift is never damped.
 		if(IsMoveForward == false && CurrentSpeedX > 0.1)
 		{
-			Playerbody.AddRelativeForce(Vector3.forward * (-0.5f * CurrentSpeedX),ForceMode.Force);
+			Playerbody.AddRelativeForce(Vector3.right * (-0.5f * CurrentSpeedX),ForceMode.Force);
 		}
 
 	}

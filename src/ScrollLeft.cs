@@ -33,9 +33,10 @@ public class ScrollLeft : MonoBehaviour
 		{
 			HandEffect.mainTexture = Lightning;
 			scrolleffect = true;	
-			// Every press starts a new 3-second timer and none is cancelled, so the first timer to
-			// finish clears the effect even during repeated input.
-			StartCoroutine(StopTimer());	
+			// Every press restarts the 3-second timer, so the effect clears 3 seconds after the
+			// last input.
+			StopCoroutine("StopTimer");
+			StartCoroutine("StopTimer");	
 		}
 		
 		

@@ -43,9 +43,9 @@ public class ScrollRight : MonoBehaviour
     {
        HandEffect.mainTexture = Lightning;
        scrolleffect = true;	
-	   // Overlapping presses start overlapping timers, and the oldest one clears the texture
-	   // first.
-	   StartCoroutine(StopTimer());	
+	   // Each press restarts the timer, so the texture clears 3 seconds after the last one.
+	   StopCoroutine("StopTimer");
+	   StartCoroutine("StopTimer");	
     }
     
     

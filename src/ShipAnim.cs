@@ -89,7 +89,7 @@ public class ShipAnim : MonoBehaviour
                { 
 		           Counter+=Time.deltaTime;
 		
-		           // From 8 to 50 s the ship moves backward at 30 units per second. From 35 s on,
+		           // From 8 to 50 s the ship moves backward at 30 units per second. From 35 to 50 s,
 		           // fire and flare are switched on every frame.
 		           if(Counter < 50f && Counter > 8f)
 			       {
@@ -102,13 +102,13 @@ public class ShipAnim : MonoBehaviour
 			       
                       Fire.particleEmitter.emit = false;
 		              Lensflare.SetActive(false);
-                      // Jumping to 100 keeps the counter past every window. The >35 branch below
-                      // still runs each frame and turns fire and flare back on.
+                      // Jumping to 100 keeps the counter past every window, so fire and flare
+                      // stay off.
                       Counter = 100f;
 
 			       }
 			
-			      if(Counter > 35f)
+			      if(Counter > 35f && Counter < 50f)
 			      {
 				      Fire.particleEmitter.emit = true;
 		              Lensflare.SetActive(true);

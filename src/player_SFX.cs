@@ -92,7 +92,7 @@ public class player_SFX : MonoBehaviour {
 			
 		}
 		
-		if ( Input.GetAxis("Fragment") < 0.1f || Input.GetButtonUp("MouseFragment"))
+		if ( Input.GetAxisRaw("Fragment") < 0.1f || Input.GetButtonUp("MouseFragment"))
 		{
 			if (doneFragment == false)
 			{

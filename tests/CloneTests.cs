@@ -25,7 +25,9 @@ public class CloneTests
 		Assert.Equal(1.5f, glow.GetFloat("_AllPower"));
 
 		Rig.Press(KeyCode.RightArrow);
-		Host.Run(1.5f);
+		Host.Frame();
+		Assert.InRange(clone.transform.eulerAngles.y, 10f, 80f);
+		Host.Run(0.6f);
 		Assert.InRange(clone.transform.eulerAngles.y, 89.9f, 90.1f);
 		for (int i = 0; i < 3; i++)
 			Rig.Hold("Vertical_xboxdpad", 1, 0.01f);

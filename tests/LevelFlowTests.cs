@@ -39,7 +39,7 @@ public class LevelFlowTests
 		{
 			Host.Load(1);
 			Rig.Frames(3);
-			// Options opens on Low; Jump ticks Invert, Defragment goes back and Jump starts.
+			// Options opens on Medium; Jump ticks Invert, Defragment goes back and Jump starts.
 			Rig.Press(KeyCode.DownArrow);
 			Rig.Press("Jump");
 			Rig.Press("Jump");
@@ -49,14 +49,14 @@ public class LevelFlowTests
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.Same(menu.Options, GameObject.Find("OptionsManager(Clone)"));
 			Assert.True(rig.CameraLook.InvertAxis);
-			Assert.Equal(0.35f, rig.CameraLook.SensitivityAmt);
-			Assert.Equal(0.35f, rig.BodyLook.SensitivityAmt);
+			Assert.Equal(0.65f, rig.CameraLook.SensitivityAmt);
+			Assert.Equal(0.65f, rig.BodyLook.SensitivityAmt);
 
 			Application.LoadLevel(3);
 			Rig.Frames(2);
 			Assert.True(rig.CameraLook.InvertAxis);
-			Assert.Equal(0.35f, rig.BodyLook.SensitivityAmt);
-			Assert.Equal(0.35f, rig.CameraLook.SensitivityAmt);
+			Assert.Equal(0.65f, rig.BodyLook.SensitivityAmt);
+			Assert.Equal(0.65f, rig.CameraLook.SensitivityAmt);
 		}
 	}
 
@@ -121,8 +121,8 @@ public class LevelFlowTests
 		Rig.Press(KeyCode.DownArrow);
 		Rig.Press("Jump");
 		Assert.True(menu.OptionsCam.enabled && !menu.MenuCam.enabled);
-		Assert.True(menu.Low.renderer.enabled);
-		Assert.Equal(0.35f, options.SensitivityAmt);
+		Assert.True(menu.Medium.renderer.enabled && !menu.Low.renderer.enabled);
+		Assert.Equal(0.65f, options.SensitivityAmt);
 		Rig.Press("Jump");
 		Assert.True(options.InvertAxis && menu.Checked.renderer.enabled && !menu.Unchecked.renderer.enabled);
 		Rig.Press(KeyCode.Return);
@@ -130,14 +130,14 @@ public class LevelFlowTests
 		Rig.Point(menu.OptionsCam, menu.SensitivityButton);
 		Rig.Press(KeyCode.Mouse0);
 		Host.Frame();
-		Assert.True(menu.Medium.renderer.enabled && !menu.Low.renderer.enabled);
-		Assert.Equal(0.65f, options.SensitivityAmt);
-		Rig.Press(KeyCode.Return);
-		Assert.True(menu.High.renderer.enabled);
+		Assert.True(menu.High.renderer.enabled && !menu.Medium.renderer.enabled);
 		Assert.Equal(1f, options.SensitivityAmt);
+		Rig.Press(KeyCode.Return);
+		Assert.True(menu.Low.renderer.enabled);
+		Assert.Equal(0.35f, options.SensitivityAmt);
 		Rig.Press("Jump");
 		Host.Frame();
-		Assert.Equal(0.35f, options.SensitivityAmt);
+		Assert.Equal(0.65f, options.SensitivityAmt);
 		Rig.Press("Defragment");
 		Host.Frame();
 		Assert.True(menu.MenuCam.enabled && !menu.OptionsCam.enabled);

@@ -195,6 +195,11 @@ public class PlayerTests
 		Assert.False(shooter);
 		Assert.Equal(2f, rig.Health.health);
 		Assert.False(Rig.Drawn(rig.Health.DeathBackground));
+
+		AudioController.Lengths["PlayerHit"] = 0.2f;
+		rig.Health.Damage(0.5f, 0);
+		Host.Run(0.5f);
+		Assert.True(Rig.Drawn(rig.Health.HitFlash) && !AudioController.IsPlaying("PlayerHit"));
 	}
 
 	[Fact] // J19
@@ -212,7 +217,8 @@ public class PlayerTests
 	public void WalkingIntoTheKillVolumeKillsThePlayerAndTheResetTakesTheClone()
 	{
 		GameObject clone = Rig.Fragment();
-		Rig.KillVolume(new Vector3(0, 1, -3), new Vector3(4, 2, 1));
+		// The volume is told the player's name, which need not be Player_v5.
+		rig.Player.name = Rig.KillVolume(new Vector3(0, 1, -3), new Vector3(4, 2, 1)).Player = "Subject12";
 		Input.SetKey(KeyCode.S, true);
 		Rig.Until(() => rig.Health.Dead);
 		Input.SetKey(KeyCode.S, false);
@@ -249,6 +255,12 @@ public class PlayerTests
 		Host.Run(0.5f);
 		Assert.Equal(2f, rig.Player.GetComponent<CharacterController>().height);
 		Assert.Equal(1.08f, rig.Player.transform.position.y, 3);
+
+		rig.Player.transform.position = new Vector3(0, 100, 0);
+		Host.Run(1f);
+		float y = rig.Player.transform.position.y;
+		Host.Frame();
+		Assert.Equal(rig.Controller.MaxFallSpeed * rig.Controller.TempSpeed / 60, y - rig.Player.transform.position.y, 3);
 	}
 
 	[Fact] // J22
@@ -294,5 +306,10 @@ public class PlayerTests
 		Host.Run(3f);
 		Assert.Same(effect.Clear, effect.HandEffect.mainTexture);
 		Assert.Same(effectLeft.Clear, effectLeft.HandEffect.mainTexture);
+
+		Input.SetAxis("Assimilate", 1);
+		Host.Run(4f);
+		Assert.Same(effect.Lightning, effect.HandEffect.mainTexture);
+		Assert.Same(effectLeft.Lightning, effectLeft.HandEffect.mainTexture);
 	}
 }

@@ -104,6 +104,14 @@ public class WorldTests
 		Assert.Equal(2f, twelfth.transform.localScale.x);
 		ObjectiveIndicator indicator = twelfth.GetComponent<ObjectiveIndicator>();
 		Assert.Same(indicator.Half, indicator.Objective.mainTexture);
+
+		// A marker that starts before the player is spawned takes him up once he is there.
+		rig.Player.SetActive(false);
+		GameObject early = Rig.Objective(13, new Vector3(0, 1, 60));
+		Host.Frame();
+		rig.Player.SetActive(true);
+		Host.Frame();
+		Assert.Equal(2f, early.transform.localScale.x);
 	}
 
 	[Fact] // J37

@@ -155,6 +155,15 @@ public class WorldToolsTests
 		Assert.False(body.IsGrounded);
 		Rig.Press(KeyCode.Space);
 		Assert.Equal(5f, body.Playerbody.velocity.y, 3);
+
+		// Sideways drift is braked sideways, without W.
+		Input.SetKey(KeyCode.D, true);
+		Host.Run(0.5f);
+		Input.SetKey(KeyCode.D, false);
+		Vector3 drift = body.Playerbody.velocity;
+		Host.Run(1f);
+		Assert.Equal(drift.z, body.Playerbody.velocity.z, 3);
+		Assert.InRange(body.Playerbody.velocity.x, 0.1f, drift.x * 0.7f);
 	}
 
 	[Fact] // J47

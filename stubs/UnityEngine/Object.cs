@@ -335,6 +335,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine((IEnumerator)Scene.Method(GetType(), methodName, 0).Invoke(this, null));
+		}
+
 		public void StopCoroutine(string methodName)
 		{
 			foreach (Coroutine c in Scene.routines)
