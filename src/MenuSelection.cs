@@ -438,10 +438,11 @@ public class MenuSelection : MonoBehaviour {
 				        }
                     }
 		// This is a separate if, so the frame AtFront hands over to options also runs the options
-		// logic; it selects Invert first, which toggles only on a press, so the release that just
-		// switched screens does nothing here.
+		// logic; it selects Invert first, which toggles only on a press, and skips the mouse in
+		// that frame, so the release that just switched screens does nothing here.
 		if(AtOptions){
 							
+			bool JustOpened = SetmenuLoaction;
 			if (SetmenuLoaction)
 			{
 				menuLocation = 0;
@@ -705,7 +706,7 @@ public class MenuSelection : MonoBehaviour {
 							
 						}
 						
-						if (Input.GetMouseButtonUp(0))
+						if (Input.GetMouseButtonUp(0) && !JustOpened)
 						       {
 							Debug.Log("press Button");
 		

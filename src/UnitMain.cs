@@ -140,6 +140,7 @@ private bool SeeClone;
 private bool ShowPiP;
 private bool DisplayB;
 private bool BulletOnce;
+private bool PauseUpLastFrame;
 
 public Clones GarretHatesMyControls;
 
@@ -217,10 +218,12 @@ public override void Update()
 {
 	
 	
-	if( (Input.GetButtonUp("Pause")) || (Input.GetKeyUp(KeyCode.Escape))  )
+	// The release that closes the pause menu this frame does not open it again.
+	if( !PauseUpLastFrame && ((Input.GetButtonUp("Pause")) || (Input.GetKeyUp(KeyCode.Escape)))  )
 	{
 		Pause();
 	}
+	PauseUpLastFrame = PauseCamera.activeSelf;
 	
 	// Paused is not set by Pause() directly; it follows the main camera's active state, so
 	// anything that disables MainCamera (EndGame included) also counts as paused here.
@@ -311,7 +314,9 @@ public override void Update()
 			CanClone = false;
 				
 			// Only one clone exists at a time: an existing clone is recalled at once (RecallType
-			// 2, so no snap sound) before the new one is made.
+			// 2, so no snap sound) before the new one is made, and a recall still pending is
+			// cancelled so it cannot take the new one.
+			CancelInvoke("RecallClone");
 			if(Clone1ForSwitching)
 			{
 				RecallType = 2;
@@ -926,7 +931,7 @@ private IEnumerator Slide()
 	heightmod = .01f	;
 	}
 	
-	while(Vector3.Distance (transform.position, ClonePosition) > .4f)
+	while(Vector3.Distance (transform.position, ClonePosition) > .4f && !hpscript.Dead)
 	{
 		transform.position = Vector3.Lerp(transform.position, ClonePosition + new Vector3(0, heightmod, 0) , Time.deltaTime * smooth);
 		FluxTimer += Time.deltaTime * smooth;

@@ -141,8 +141,11 @@ public class LevelFlowTests
 		Rig.Press("Defragment");
 		Host.Frame();
 		Assert.True(menu.MenuCam.enabled && !menu.OptionsCam.enabled);
+		// Clicked near its top edge, where Invert lies on the options screen.
 		Rig.Point(menu.MenuCam, menu.OptionsButton);
+		Input.mousePosition += new Vector3(0, 20, 0);
 		Rig.Press(KeyCode.Mouse0);
+		Assert.True(menu.AtOptions && !options.InvertAxis);
 		Rig.Point(menu.OptionsCam, menu.ReturnButton);
 		Rig.Press(KeyCode.Return);
 		Assert.True(menu.MenuCam.enabled && menu.AtFront);
@@ -203,6 +206,9 @@ public class LevelFlowTests
 		Rig.Press(KeyCode.Return);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(rig.FPSCamera.activeSelf && !rig.PauseCamera.activeSelf);
+		Rig.Press(KeyCode.Escape);
+		Rig.Press(KeyCode.Escape);
+		Assert.Equal(1f, Time.timeScale);
 
 		Rig.Press("Pause");
 		Rig.Point(pause.MenuCam, pause.ExitButton);

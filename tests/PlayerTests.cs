@@ -84,6 +84,13 @@ public class PlayerTests
 		Assert.False(clone);
 		Assert.Equal(at + new Vector3(0, 1.75f, 0), GameObject.Find("RetractParticles(Clone)").transform.position);
 		Assert.True(AudioController.IsPlaying("Finger_Snap"));
+
+		// A fragment before the recall is done replaces the clone, and the recall leaves the new one.
+		Rig.Fragment();
+		Rig.Press("Recall");
+		GameObject next = Rig.Fragment();
+		Host.Run(0.6f);
+		Assert.True(next);
 	}
 
 	[Fact] // J14
@@ -109,6 +116,17 @@ public class PlayerTests
 		Assert.Equal(to.x, rig.Player.transform.position.x, 3);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(0f, rig.FPSCamera.GetComponent<MotionBlur>().blurAmount);
+
+		// Killed during a dash to a clone on the wall ahead of his spawn, he stays where he respawns.
+		Input.SetButton("Flux", false);
+		rig.Health.Damage(10, 0);
+		Host.Run(2.5f);
+		Rig.Fragment();
+		Rig.Press("Flux");
+		rig.Health.Damage(10, 0);
+		Host.Run(0.5f);
+		Assert.Equal(0f, rig.Player.transform.position.z, 2);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact] // J16

@@ -354,6 +354,11 @@ namespace UnityEngine
 					c.done = true;
 		}
 
+		public void CancelInvoke(string methodName)
+		{
+			Scene.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Scene.invokes.Add(new Scene.Invocation { owner = this, method = methodName, due = Scene.time + time });
