@@ -40,18 +40,18 @@ public class BossBattleMusic : MonoBehaviour {
 			//== Slowly raise the music so its not to Jarring
 			MusicTimer += (Time.deltaTime / 3);
 			
-			AudioController.SetCategoryVolume( "Music", MusicTimer );
 			if(MusicTimer >= 1f)
 				MusicTimer = 1f;
+			AudioController.SetCategoryVolume( "Music", MusicTimer );
 		}
 		
 		else if(!Spider){
 			MusicTimer -= (Time.deltaTime / 5);
 			
-			AudioController.SetCategoryVolume( "Music", MusicTimer );
-			
 			if(MusicTimer <= 0)
 				MusicTimer = 0;
+			
+			AudioController.SetCategoryVolume( "Music", MusicTimer );
 		}
 	}
 }

@@ -77,10 +77,10 @@ public class BossDoor : MonoBehaviour {
 				audio.PlayOneShot(Door_OpenSFX);
 				DoorWorking = true;
 			}
-			
-			if(Entered.name == Player.name && LOCKED)
-				AudioController.Play("Negative_Beep");
 		}
+		
+		if(Entered.name == Player.name && LOCKED)
+			AudioController.Play("Negative_Beep");
 	}
 	
 	/// <summary>

@@ -27,8 +27,9 @@ public class EnemyWeapon : MonoBehaviour {
 	public float damage = 1;
 		
 	
-	// Use this for initialization
-	void Start () 
+	// Use this for initialization. Awake, so the gun is set up before its scientist's Start can
+	// fire it.
+	void Awake () 
 	{
 		
 		Player = GameObject.FindGameObjectWithTag("Player");
@@ -76,7 +77,7 @@ public class EnemyWeapon : MonoBehaviour {
 		RaycastHit hit;
 		// ReferenceToAI.target must be non-null and have a collider. The ray aims at the centre of
 		// its bounds.
-		if(Physics.Raycast(transform.position, (ReferenceToAI.target.collider.bounds.center - transform.position), out hit, (int)ReferenceToAI.enemyMask))
+		if(Physics.Raycast(transform.position, (ReferenceToAI.target.collider.bounds.center - transform.position), out hit, range, (int)ReferenceToAI.enemyMask))
 		{
 			//hit something
 			

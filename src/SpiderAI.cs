@@ -141,7 +141,7 @@ public class SpiderAI : Unit
 	public float DeathBlastForce = 500f;
 	/// <summary>
 	/// Maximum vertical gap for Targetting to consider a collider at all. ReaffirmTarget also
-	/// counts toward forgetting while the gap is below it.
+	/// counts toward forgetting while the gap is at or above it.
 	/// </summary>
 	public float TargetHeightCap = 2f;
 	public float Inaccuracy = 4f;
@@ -175,8 +175,8 @@ public class SpiderAI : Unit
 	private bool FireRight;
 	public int NextNode;
 	/// <summary>
-	/// Latched true once all legs are down, and never cleared by RecoverAll. Every loop checks it
-	/// so it can bail out of chase, fire and patrol.
+	/// Set once all legs are down and cleared by RecoverAll. Every loop checks it so it can bail
+	/// out of chase, fire and patrol.
 	/// </summary>
 	public bool CrippleCheck;
 	private UnitMain Ref2PlyrUM;
@@ -253,8 +253,8 @@ public class SpiderAI : Unit
 	#endregion
 	#region Coroutines - Individual
 	/// <summary>
-	/// Top-level state loop. Each state runs to completion before the next decision. Crippled stops
-	/// all coroutines, including this one, so crippling ends the loop.
+	/// Top-level state loop. Each state runs to completion before the next decision. Crippled holds
+	/// the loop until RecoverAll stands the spider back up.
 	/// </summary>
 	IEnumerator Thinking()
 	{
@@ -350,9 +350,9 @@ public class SpiderAI : Unit
 			RaycastHit ReaffirmHit; //predefining a raycast that will be used to cast a ray and see if it's colliding with the player. if not with anything at all, or object that is not the player we engage forgetingness
 			if (Physics.SphereCast(HookUps.BSpiderFirePoint.transform.position, 0.7f, Target.collider.bounds.center - HookUps.BSpiderFirePoint.transform.position, out ReaffirmHit, 25f, IgnoreForReaf)) {
 				// Counts when the cast hits something other than the target, or when the target is
-				// within TargetHeightCap vertically. A cast that hits nothing within 25 units does
-				// not count.
-				if (ReaffirmHit.collider != Target.collider || Mathf.Abs (transform.position.y - Target.transform.position.y) < TargetHeightCap) { //uhh...should work.
+				// TargetHeightCap or more away vertically. A cast that hits nothing within 25 units
+				// does not count.
+				if (ReaffirmHit.collider != Target.collider || Mathf.Abs (transform.position.y - Target.transform.position.y) >= TargetHeightCap) { //uhh...should work.
 					CheckingCounter ++;
 					if (CheckingCounter > AttentionSpan) { //if the counter hits the AI's assigned attention span...then oblivion.
 						Target = null;
@@ -403,7 +403,7 @@ public class SpiderAI : Unit
 					}
 				}
 			}
-			yield return new WaitForSeconds(0.1f); //again, minor optimization, only needs to check for listening rarely to make sure it always has some form of target.
+			yield return null; //every frame, since a button-down is only true in the frame of the press.
 		}
 	}
 
@@ -500,11 +500,11 @@ public class SpiderAI : Unit
                     { //if we have health then damage that object. This stops the thing from breaking left and right.
                         HHealth.Damage(Damage, 0f);
                     }
-                }
-                else
-                {//if we hit nothing, atleast spawn a bullet gash.
-                    GameObject NodamageHitParticle = Instantiate(HookUps.WorldHitEffect,
-                                                NormalColHit.point, Quaternion.identity) as GameObject;
+                    else
+                    {//if we hit something without health, atleast spawn a bullet gash.
+                        GameObject NodamageHitParticle = Instantiate(HookUps.WorldHitEffect,
+                                                    NormalColHit.point, Quaternion.identity) as GameObject;
+                    }
                 }
                 FireRight = false;
             }
@@ -521,11 +521,11 @@ public class SpiderAI : Unit
                     { //if we have health then damage that object. This stops the thing from breaking left and right.
                         HHealth.Damage(Damage, 0f);
                     }
-                }
-                else
-                {//if we hit nothing, atleast spawn a bullet gash.
-                    GameObject NodamageHitParticle = Instantiate(HookUps.WorldHitEffect,
-                                                NormalColHit.point, Quaternion.identity) as GameObject;
+                    else
+                    {//if we hit something without health, atleast spawn a bullet gash.
+                        GameObject NodamageHitParticle = Instantiate(HookUps.WorldHitEffect,
+                                                    NormalColHit.point, Quaternion.identity) as GameObject;
+                    }
                 }
                 FireRight = true;
             }
@@ -534,8 +534,8 @@ public class SpiderAI : Unit
     }
 
 	/// <summary>
-	/// Terminal state. It disables the leg and core colliders, then StopAllCoroutines ends the
-	/// thinking, targeting, listening and summoning loops.
+	/// Collapsed state. It disables the leg and core colliders and waits until RecoverAll clears
+	/// CrippleCheck, then restores the speed and the colliders.
 	/// </summary>
 	IEnumerator Crippled() //all legs are gone, collapse and shut down
 	{
@@ -550,7 +550,15 @@ public class SpiderAI : Unit
 		HookUps.BRLeg.collider.enabled = false;
 		HookUps.BLLeg.collider.enabled = false;
 		HookUps.Core.collider.enabled = false;
-		StopAllCoroutines();
+		while (CrippleCheck) {
+			yield return null;
+		}
+		agent.speed = moveSpeed;
+		HookUps.FRLeg.collider.enabled = true;
+		HookUps.FLLeg.collider.enabled = true;
+		HookUps.BRLeg.collider.enabled = true;
+		HookUps.BLLeg.collider.enabled = true;
+		HookUps.Core.collider.enabled = true;
 		yield return null;
 	}
 
@@ -620,7 +628,7 @@ public class SpiderAI : Unit
 				agent.SetDestination(TargetNode.transform.position);
 				//turn towards the node first
 				while (!Target && Vector3.Angle(transform.forward, DirToNode) > 3f) {
-					transform.forward = Vector3.RotateTowards(transform.forward, TargetNode.transform.position - transform.position, PivotSpeed * Time.deltaTime * Mathf.Deg2Rad, 1f);
+					transform.forward = Vector3.RotateTowards(transform.forward, DirToNode, PivotSpeed * Time.deltaTime * Mathf.Deg2Rad, 1f);
 					if (Target || CrippleCheck) {
 						yield break;
 					}
@@ -824,6 +832,7 @@ public class SpiderAI : Unit
 		FLLegB = true;
 		BRLegB = true;
 		BLLegB = true;
+		CrippleCheck = false;
 		ShieldActive = true;
 		HookUps.Shield.SetActive(true);
 	}

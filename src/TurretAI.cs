@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Turret that wakes once the player's threat exceeds 7, picks the nearest visible target, aims and
-/// fires alternating barrels.
+/// Turret that wakes once the player's threat exceeds 7, takes the last visible target its scan
+/// finds, aims and fires alternating barrels.
 /// </summary>
 public class TurretAI : Unit
 {
@@ -260,8 +260,8 @@ public class TurretAI : Unit
 			GunPlayerAngleCur = AngleToReafRad * 57.29578f;
 				
 			Vector3 gPosReaf = Guns.transform.forward;
-			// Gun angle is measured to the player position, not to the current target.
-			Vector3 gAngleToTarget = Player.transform.position - Guns.transform.position;
+			// Gun angle is measured to the current target.
+			Vector3 gAngleToTarget = target.transform.position - Guns.transform.position;
 			Vector3 gNormalized1r = gPosReaf.normalized;
 			Vector3 gNormalized2r = gAngleToTarget.normalized;
 			float gDotToReaf = Vector3.Dot(gNormalized1r, gNormalized2r);

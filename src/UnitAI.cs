@@ -375,9 +375,11 @@ public class UnitAI : Unit {
 					agent.SetDestination(NodesList[0].transform.position); // this gives him a fail errta safe while reading the scripts
 				}
 
-					// This wait has no target check, so with a single node combat cannot begin
-					// until the unit is within 1 unit of it.
+					// Each wait checks for a target, so combat can take over mid-walk.
 					while (Vector3.Distance(transform.position, NodesList[0].transform.position) > 1f) {
+						if (target || !CanSpecial) { // baaaaaad breaker!!!!!
+							yield break;
+						}
 						yield return new WaitForSeconds(1);
 					}
 					animation.Play("Scientist_Idle");
@@ -571,10 +573,9 @@ public class UnitAI : Unit {
                 RaycastHit DunShootDesks;
 
 				// boolio records whether the first thing the fire ray hits has the target's name,
-				// meaning a clear shot. This assumes the ray hits something; a miss leaves
-				// collider null.
+				// meaning a clear shot. A miss leaves collider null, which is no clear shot.
 				Physics.Raycast(FirePoint.transform.position, target.collider.bounds.center - FirePoint.transform.position, out DunShootDesks, 100f); // This is the real guy
-				if (DunShootDesks.collider.name != target.collider.name) {
+				if (!DunShootDesks.collider || DunShootDesks.collider.name != target.collider.name) {
 					boolio = false;
 				} else {
 					boolio = true;
@@ -604,9 +605,8 @@ public class UnitAI : Unit {
 					if (!target) { // Breaker - Stop
 						yield break;
 					}
-					// This ray aims from this unit's collider centre rather than the fire point,
-					// so its direction differs from the first check.
-					Physics.Raycast(FirePoint.transform.position, target.collider.bounds.center - collider.bounds.center, out DunShootDesks, 100f);
+					// This ray aims from the fire point, as the first check does.
+					Physics.Raycast(FirePoint.transform.position, target.collider.bounds.center - FirePoint.transform.position, out DunShootDesks, 100f);
 					//Shroom Section
 
 					LosingTarget = 0;
@@ -731,8 +731,8 @@ public class UnitAI : Unit {
 
 	/// <summary>
 	/// Rechecks sight every AttentionSpan seconds. A sphere-cast that hits something other than the
-	/// target adds one miss, and AttentionCounter misses in a row (3 by default) drop the target. A
-	/// cast that hits nothing counts as no miss.
+	/// target, or nothing within awareRange, adds one miss, and AttentionCounter misses in a row (3
+	/// by default) drop the target.
 	/// </summary>
 	IEnumerator ReaffirmTarget() {
 		Reaffirming = true;
@@ -756,6 +756,7 @@ public class UnitAI : Unit {
 						AudioController.Play("Station_Alarm");
 					}
 				}
+			}
 
                 if (ReaffirmHit.collider == target.collider) {
 					
@@ -787,7 +788,6 @@ public class UnitAI : Unit {
 						yield break;
 					}
 				}
-			}
 			yield return new WaitForSeconds(AttentionSpan);
 		}
 		Reaffirming = false; // Reset this, so that when a new target is acquired, it will be redone/reaffirmed
@@ -802,10 +802,10 @@ public class UnitAI : Unit {
 
 			RaycastHit Scanner1;
 			Physics.Raycast(ScannerOrigin.transform.position, transform.forward, out Scanner1, 20);
-			float ScannerDistance = Vector3.Distance(Scanner1.point, ScannerOrigin.transform.position);
+			float ScannerDistance = Scanner1.collider ? Vector3.Distance(Scanner1.point, ScannerOrigin.transform.position) : 20;
 			float ScannerObject1LengthMultiplier = 0;
 			// Beam length as a fraction of the 20-unit ray, e.g. a hit at 10 gives 0.5. A miss
-			// leaves the point at zero, so distance is measured to the world origin.
+			// counts as the full 20 units.
 			ScannerObject1LengthMultiplier = ScannerDistance / 20;
 
 			ScannerObject1.transform.localScale = new Vector3(((ScannerObject1LengthMultiplier - PreviousMultiplier) * 0.75f), 1f, 1f);

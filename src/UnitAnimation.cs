@@ -51,7 +51,7 @@ public class UnitAnimation : MonoBehaviour {
 		// 0.1 stops small agent jitter from flickering the walk clip.
 		if (agent.velocity.magnitude > 0.1f) {
 			animation.CrossFade(walkAnim);
-		} else {
+		} else if (!string.IsNullOrEmpty(idleAnim)) {
 			animation.CrossFade(idleAnim);
 		}
 	}

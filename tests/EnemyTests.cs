@@ -86,6 +86,50 @@ public class EnemyTests
 		Assert.Null(stranger.target);
 	}
 
+	[Fact] // J27: the shot reaches only the gun's range
+	public void AScientistTurningToShootMissesThePlayerWhoHasRunOutOfItsGunsRange()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		UnitAI spotter = Rig.Scientist(new Vector3(0, 1, 9.3f), 110).GetComponent<UnitAI>();
+		Input.SetKey(KeyCode.S, true);
+		Rig.Until(() => spotter.animation.IsPlaying("Scientist_Shoot"));
+		Input.SetKey(KeyCode.S, false);
+		Assert.True(Vector3.Distance(spotter.transform.position, rig.Player.transform.position) > 11f);
+		Assert.Equal(2f, rig.Health.health);
+	}
+
+	[Fact] // J27: a one-node scientist fights as soon as it spots the player
+	public void AScientistWalkingToItsOnlyNodeStopsToShootThePlayerItSpots()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		UnitAI s = Rig.Scientist(new Vector3(0, 1, 14), 180).GetComponent<UnitAI>();
+		s.NodeNumberArray = new[] { 1 };
+		Rig.Node(1, new Vector3(0, 1, -30));
+		Assert.True(Rig.Until(() => s.target));
+		Host.Run(1.5f);
+		Assert.True(rig.Health.health < 2);
+	}
+
+	[Fact] // J27: a fire ray that hits nothing is no clear shot
+	public void AScientistBesideThePlayerStandingOnAStepShootsHim()
+	{
+		// The fire point lies inside the player's box and the ray to his centre rises into the open.
+		Rig.Box("Step", new Vector3(0, 0.3f, -0.5f), new Vector3(2, 0.6f, 1));
+		Rig.Player(new Vector3(0, 1.7f, -0.5f));
+		UnitAI s = Rig.Scientist(new Vector3(0, 1, 0.55f), 180).GetComponent<UnitAI>();
+		Host.Run(0.5f);
+		Assert.True(s.animation.IsPlaying("Scientist_Shoot"));
+	}
+
+	[Fact] // J27: a scientist that has the player in view as it starts shoots him
+	public void AScientistThatSeesThePlayerAtOnceShootsHim()
+	{
+		PlayerRig rig = Rig.Player(Vector3.up);
+		Rig.Scientist(new Vector3(0, 1, 5), 180);
+		Host.Run(1.5f);
+		Assert.True(rig.Health.health < 2);
+	}
+
 	[Fact] // J28
 	public void AUnitSentAcrossTheFloorPlaysItsWalkThenItsIdle()
 	{
@@ -100,6 +144,20 @@ public class EnemyTests
 		Host.Run(1.5f);
 		Assert.True(anim.IsPlaying("idle1") && !anim.IsPlaying("walk"));
 		Assert.InRange(anim.transform.position.magnitude, 0f, 0.01f);
+	}
+
+	[Fact] // J29: the guns are checked against the turret's own target
+	public void TheTurretKeepsFiringAtACloneWhileThePlayerStandsElsewhere()
+	{
+		Rig.Box("Wall", new Vector3(0, 1.5f, 1.8f), new Vector3(4, 3, 0.2f));
+		PlayerRig rig = Rig.Player(Vector3.up);
+		GameObject clone = Rig.Fragment();
+		Rig.Walk(KeyCode.S, 1f);
+		rig.Main.Threat = 8;
+		TurretAI turret = Rig.Turret(new Vector3(6, 2, 1), 270);
+		Host.Run(1f);
+		Assert.Same(clone, turret.target);
+		Assert.True(clone.GetComponent<Health>().health < 5);
 	}
 
 	[Fact] // J29

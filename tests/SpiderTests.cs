@@ -92,13 +92,13 @@ public class SpiderTests
 		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
 		Rig.Hold("Vertical_xboxdpad", -1, 0.05f);
 		Assert.True(Rig.Until(() => GameObject.Find("BeamExplosion(Clone)")));
+		Assert.True(rig.Health.health < 2);
 		Assert.NotNull(GameObject.Find("BeamFire(Clone)"));
 		Host.Run(0.3f);
 		Assert.Contains(spider.HookUps.FireBeam, spider.HookUps.Spidey.played);
 		Assert.Contains(spider.HookUps.BeamHit, spider.HookUps.Spidey.played);
 		Assert.Contains(clone, spider.SpiderBlastRadiusList);
 		Assert.Contains(rig.Player, spider.SpiderBlastRadiusList);
-		Assert.True(rig.Health.health < 2);
 	}
 
 	// The spider in the middle of its floor, the player far behind it, out of its sight and hearing.
@@ -139,6 +139,40 @@ public class SpiderTests
 		Assert.False(h.FRLegSteamhold);
 		spider.TakeDamage(h.FRLeg);
 		Assert.True(spider.FRLegB);
+	}
+
+	[Fact] // J30: after recovering, the spider can be crippled again by the player's assimilate
+	public void AfterItRecoversTheSpidersLegsCanBeAssimilatedAgain()
+	{
+		Rig.Floor();
+		Rig.Player(new Vector3(-1.5f, 1, -3.3f));
+		SpiderAI spider = Rig.Spider(Vector3.zero);
+		SpiderAI.Attachables h = spider.HookUps;
+		Host.Run(0.2f);
+		spider.BreakShield();
+		Rig.Press(KeyCode.Mouse1);
+		Assert.False(spider.BLLegB);
+		Host.Run(1.2f);
+		spider.TakeDamage(h.Head);
+		Host.Run(4.1f);
+		Assert.True(spider.BLLegB && spider.ShieldActive);
+		spider.BreakShield();
+		Rig.Press(KeyCode.Mouse1);
+		Assert.False(spider.BLLegB);
+		Host.Run(0.2f);
+		Assert.True(spider.animation.IsPlaying("Spider_Collapse"));
+	}
+
+	[Fact] // J30: a jump near the spider is heard whatever frame it falls on
+	public void TheSpiderHearsASingleJumpBehindIt()
+	{
+		Rig.Floor();
+		PlayerRig rig = Rig.Player(new Vector3(0, 1, -4));
+		SpiderAI spider = Rig.Spider(Vector3.zero);
+		Host.Run(0.5f);
+		Host.Frame();
+		Rig.Press("Jump");
+		Assert.Same(rig.Player, spider.Target);
 	}
 
 	[Fact] // J25, at the boss
