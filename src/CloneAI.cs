@@ -197,7 +197,7 @@ public class CloneAI : Unit
 		{
 			Debug.Log ("activating bomb");
 			Ref2PlayerScript.ClonesAvailable = 0;
-			Collider[] hitColliders = Physics.OverlapSphere(collider.bounds.center, BlastRadius, enemyMask) as Collider[];
+			Collider[] hitColliders = Physics.OverlapSphere(collider.bounds.center, BlastRadius, enemyMask);
 			
 			foreach (Collider hit in hitColliders)
 			{

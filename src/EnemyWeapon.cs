@@ -77,7 +77,7 @@ public class EnemyWeapon : MonoBehaviour {
 		RaycastHit hit;
 		// ReferenceToAI.target must be non-null and have a collider. The ray aims at the centre of
 		// its bounds.
-		if(Physics.Raycast(transform.position, (ReferenceToAI.target.collider.bounds.center - transform.position), out hit, range, (int)ReferenceToAI.enemyMask))
+		if(Physics.Raycast(transform.position, (ReferenceToAI.target.collider.bounds.center - transform.position), out hit, range, ReferenceToAI.enemyMask))
 		{
 			//hit something
 			

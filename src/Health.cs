@@ -96,14 +96,14 @@ public class Health : MonoBehaviour {
 			Ref2MouseLook = Player.GetComponent<MouseLook>();
 			PlayerSRef = Player.GetComponent<UnitMain>();
 		}
-		ReferenceToDeactivateNavMesh = transform.GetComponent<Unit>() as Unit;
+		ReferenceToDeactivateNavMesh = transform.GetComponent<Unit>();
 
 		// The player also starts at healthMax (10 by default), above PlayerHealthMax, until the
 		// first Update clamps it down to 2.
 		health = healthMax;
-		ReferenceToExploderScript = GetComponentInChildren<MeshExploder>() as MeshExploder;
+		ReferenceToExploderScript = GetComponentInChildren<MeshExploder>();
 		
-		UnitAiRef = GetComponent<UnitAI>() as UnitAI;
+		UnitAiRef = GetComponent<UnitAI>();
 		SpawnRotation = transform.rotation;
 		
 		ShowGUI = true;
@@ -313,7 +313,7 @@ public class Health : MonoBehaviour {
 		Destroy(gameObject);
 			GameObject DeadScientist = Instantiate(RagScientist, transform.position, Quaternion.identity) as GameObject;
 			if(DeadScientist){
-				AutoDestroy Destroyer = DeadScientist.GetComponent<AutoDestroy>() as AutoDestroy;
+				AutoDestroy Destroyer = DeadScientist.GetComponent<AutoDestroy>();
 			if(Destroyer){
 				Destroyer.RDDeathTime = .8f;
 				}
@@ -340,7 +340,7 @@ public class Health : MonoBehaviour {
 			PieceRotation = Quaternion.AngleAxis(270f, Vector3.right);
 			
 			
-			Tagging Tag_Script = GetComponentInChildren<Tagging>() as Tagging;
+			Tagging Tag_Script = GetComponentInChildren<Tagging>();
 			ReferenceToDeactivateNavMesh.DeactivateNavMesh();
 			ReferenceToExploderScript.Explode();
 			AudioController.Play("Enemy_Death");

@@ -307,7 +307,7 @@ public class TurretAI : Unit
 					RaycastHit CheckHit;
 					// A sphere cast of radius 0.4 checks line of sight; the target is accepted
 					// only if the first hit is this enemy.
-					if (Physics.SphereCast(collider.bounds.center, 0.4f, (enemy.bounds.center - collider.bounds.center).normalized, out CheckHit, (int)EnemyMask))
+					if (Physics.SphereCast(collider.bounds.center, 0.4f, (enemy.bounds.center - collider.bounds.center).normalized, out CheckHit, EnemyMask))
 					{
 						if (enemy.collider == CheckHit.collider && !targets.Contains(enemy.gameObject))
 						{

@@ -547,7 +547,7 @@ private IEnumerator GhostClone()
 	{
 		if(Clone1ForSwitching)
 		{
-			if(Physics.Raycast(MainCamera.transform.position , Clone1ForSwitching.collider.bounds.center - MainCamera.transform.position  , Vector3.Distance(MainCamera.transform.position, Clone1ForSwitching.collider.bounds.center) + 10f, (int)CloneMask))
+			if(Physics.Raycast(MainCamera.transform.position , Clone1ForSwitching.collider.bounds.center - MainCamera.transform.position  , Vector3.Distance(MainCamera.transform.position, Clone1ForSwitching.collider.bounds.center) + 10f, CloneMask))
 			{
 				SeeClone = true;
 				
@@ -666,7 +666,7 @@ int SortNodesByDistance(GameObject a, GameObject b)
 		
 		// The sphere starts 0.6 m above the collider centre with a 0.55 m radius and reaches 4 m
 		// along the camera's view, a bit longer than the 3.5 m range check that shows the prompt.
-		if(Physics.SphereCast( collider.bounds.center + new Vector3(0,.6f,0), .55f , MainCamera.transform.forward, out hit, 4f, (int)enemyplusglass))
+		if(Physics.SphereCast( collider.bounds.center + new Vector3(0,.6f,0), .55f , MainCamera.transform.forward, out hit, 4f, enemyplusglass))
 		{
 			
 				
@@ -717,7 +717,7 @@ int SortNodesByDistance(GameObject a, GameObject b)
 			Ray laserRay = new Ray(transform.position + new Vector3(0,.7f,0), MainCamera.transform.forward);
 			RaycastHit  hit ;
 			    
-			if (Physics.Raycast(laserRay, out hit , 3.5f, (int)SlideKillMask))
+			if (Physics.Raycast(laserRay, out hit , 3.5f, SlideKillMask))
 			{
 					if(hit.collider.tag == "Spider")
 					{
