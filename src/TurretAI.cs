@@ -257,7 +257,7 @@ public class TurretAI : Unit
 			float AngleToReafRad = Mathf.Acos(DotToReaf);
 			// The constant converts radians to degrees; acos of the dot product of unit vectors
 			// gives the angle, 0 to 180.
-			GunPlayerAngleCur = AngleToReafRad * 57.29578f;
+			GunPlayerAngleCur = AngleToReafRad * Mathf.Rad2Deg;
 				
 			Vector3 gPosReaf = Guns.transform.forward;
 			// Gun angle is measured to the current target.
@@ -266,7 +266,7 @@ public class TurretAI : Unit
 			Vector3 gNormalized2r = gAngleToTarget.normalized;
 			float gDotToReaf = Vector3.Dot(gNormalized1r, gNormalized2r);
 			float gAngleToReafRad = Mathf.Acos(gDotToReaf);
-			AngleShootingCheck = gAngleToReafRad * 57.29578f;
+			AngleShootingCheck = gAngleToReafRad * Mathf.Rad2Deg;
 			yield return new WaitForSeconds(0.1f);
 			}
 			yield return null;
@@ -300,7 +300,7 @@ public class TurretAI : Unit
 				Vector3 Normalized2 = AngleToNormalize.normalized;
 				float DotToEnemy = Vector3.Dot(Normalized1, Normalized2);
 				float AngleToEnemyrad = Mathf.Acos(DotToEnemy);
-				float AngleToEnemyDegrees = AngleToEnemyrad * 57.29578f;
+				float AngleToEnemyDegrees = AngleToEnemyrad * Mathf.Rad2Deg;
 				
 				if (AngleToEnemyDegrees < EnemyLOS)
 				{

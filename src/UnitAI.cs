@@ -633,7 +633,7 @@ public class UnitAI : Unit {
 				// degrees per second, converted to radians for RotateTowards.
 				while (target && Vector3.Angle(transform.forward, targetDir) > 15f) {
 					agent.updateRotation = false;
-					transform.forward = Vector3.RotateTowards(transform.forward, targetDir, turnSpeed * Time.deltaTime * (Mathf.PI / 180), 1.0f);
+					transform.forward = Vector3.RotateTowards(transform.forward, targetDir, turnSpeed * Time.deltaTime * Mathf.Deg2Rad, 1.0f);
 					if (!target) { // Breaker - Stop
 						yield break;
 					}
