@@ -7,13 +7,13 @@ using UnityEngine;
 public class CheckPoints : MonoBehaviour {
 
 	public GameObject Player;
-	private Health Ref2UM;
+	private Health Ref2Health;
 	private bool once;
 // Use this for initialization
 	void Start () 
 		{
 			Player = GameObject.Find( "Player_v5" );
-			Ref2UM = Player.GetComponent<Health>();
+			Ref2Health = Player.GetComponent<Health>();
 		}
 	
 	void Update ()
@@ -27,8 +27,8 @@ public class CheckPoints : MonoBehaviour {
 			if(Player.name == Enteree.name && !once)
 				{
 					once = true;
-					Ref2UM.StartPoint = transform.position;
-					Ref2UM.SpawnRotation = transform.rotation;
+					Ref2Health.StartPoint = transform.position;
+					Ref2Health.SpawnRotation = transform.rotation;
 
 				}
 		}

@@ -120,36 +120,36 @@ public class Clones : MonoBehaviour {
 					Vector3 VectorToRotate;
 					VectorToRotate = transform.rotation.eulerAngles;
 					{
-					Vector3 zfn;
+					Vector3 SnappedRotation;
 					
 					// Snaps this object's yaw to the nearest quarter turn, for example 100 degrees
 					// gives 90 and 45.5 gives 90.
 					if((VectorToRotate.y >= 0 && VectorToRotate.y <= 45) || (VectorToRotate.y > 315 && VectorToRotate.y <= 360))
 					{
-						zfn = new Vector3(0, 0 , 0);
+						SnappedRotation = new Vector3(0, 0 , 0);
 					}
 					else if(VectorToRotate.y > 45 && VectorToRotate.y <= 135)
 					{
-						zfn = new Vector3(0, 90, 0);
+						SnappedRotation = new Vector3(0, 90, 0);
 					}
 					else if(VectorToRotate.y > 135 && VectorToRotate.y <= 225)
 					{
-						zfn = new Vector3(0 ,180, 0);
+						SnappedRotation = new Vector3(0 ,180, 0);
 					}
 					else if(VectorToRotate.y > 225 && VectorToRotate.y <= 315)
 					{
-						zfn = new Vector3(0 ,270, 0);
+						SnappedRotation = new Vector3(0 ,270, 0);
 					}
 					else
 					{
-						zfn =Vector3.zero;
+						SnappedRotation =Vector3.zero;
 					}
 					
 						// Only one clone is created while Clone1ForSwitching is unset on the
 						// player.
 						if(!PlayerSRef.Clone1ForSwitching)
 						{
-							newShadowwithcam1 = Instantiate (ShadowWithCam1, SpawnLocation, Quaternion.Euler(zfn)) as GameObject ;
+							newShadowwithcam1 = Instantiate (ShadowWithCam1, SpawnLocation, Quaternion.Euler(SnappedRotation)) as GameObject ;
 						}
 					}
 				}

@@ -456,14 +456,14 @@ public class SpiderAI : Unit
 
     //Handles primary fire
     public void FireSecondary() {
-        float InSphere = 0;
+        float BeamRoll = 0;
         float ShotDampenNum = 0;
         // Integer overload: returns 1 to 5. Comparing with 2 gives a 1 in 5 chance of the beam
         // once CoreHealth is below 3.
-        InSphere = Random.Range(1, 6);
+        BeamRoll = Random.Range(1, 6);
 
         //if our core health is less than 3 and it decides to use the amazingly huge super special death move move.
-        if (CoreHealth < 3 && InSphere == 2)
+        if (CoreHealth < 3 && BeamRoll == 2)
         {
             BeamCannonManager(); //it's already a shield of it's own.
         }

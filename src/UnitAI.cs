@@ -563,7 +563,7 @@ public class UnitAI : Unit {
 				AngleAway.y = 0f;
 				AngleAway = AngleAway.normalized;
 
-				bool boolio = false;
+				bool clearShot = false;
 				// Computed 9 units away from the target but never used to move.
 				Vector3 OptimalDestination = collider.bounds.center + (AngleAway * 9f); //spit out 9 units away
 				OptimalDestination += new Vector3(0f, -1f, 0f);
@@ -572,34 +572,34 @@ public class UnitAI : Unit {
 				Debug.DrawRay(FirePoint.transform.position,target.collider.bounds.center - FirePoint.transform.position, Color.green, 2f); // This is the real guy
                 RaycastHit DunShootDesks;
 
-				// boolio records whether the first thing the fire ray hits has the target's name,
+				// clearShot records whether the first thing the fire ray hits has the target's name,
 				// meaning a clear shot. A miss leaves collider null, which is no clear shot.
 				Physics.Raycast(FirePoint.transform.position, target.collider.bounds.center - FirePoint.transform.position, out DunShootDesks, 100f); // This is the real guy
 				if (!DunShootDesks.collider || DunShootDesks.collider.name != target.collider.name) {
-					boolio = false;
+					clearShot = false;
 				} else {
-					boolio = true;
+					clearShot = true;
 				}
 
 				if (!target) { yield break; } // Breaker - Stop
 				//Shroom Section
 
 				float distance = Vector3.Distance(target.transform.position, transform.position);
-				float d2 = Vector3.Distance(target.collider.bounds.center, collider.bounds.center);
+				float centerDistance = Vector3.Distance(target.collider.bounds.center, collider.bounds.center);
 				// && binds tighter than ||. So the chase goes on while out of weapon range, or
 				// while the shot is blocked and the centres are more than 1.8 apart.
-				while (distance > eweapon.range || boolio == false && d2 > 1.8f) { // remove boolio from this check if he has an issue;
+				while (distance > eweapon.range || clearShot == false && centerDistance > 1.8f) { // remove clearShot from this check if he has an issue;
 					if (!target) { // Breaker - Stop
 						yield break;
 					}
 					distance = Vector3.Distance(target.transform.position, transform.position);
-					d2 = Vector3.Distance(target.collider.bounds.center, collider.bounds.center);
+					centerDistance = Vector3.Distance(target.collider.bounds.center, collider.bounds.center);
 					//Shroom Section
 					if (DunShootDesks.collider) {
 						if (DunShootDesks.collider.name != target.collider.name) {
-							boolio = false;
+							clearShot = false;
 						} else {
-							boolio = true;
+							clearShot = true;
 						}
 					}
 					if (!target) { // Breaker - Stop
@@ -893,9 +893,9 @@ public class UnitAI : Unit {
 		if ( a == null || b == null) {
 			return 0;
 		}
-		float aaa = Vector3.Distance(gameObject.transform.position, a.transform.position);
-		float bbb = Vector3.Distance(gameObject.transform.position, b.transform.position);
-		if (aaa > bbb) {
+		float distanceA = Vector3.Distance(gameObject.transform.position, a.transform.position);
+		float distanceB = Vector3.Distance(gameObject.transform.position, b.transform.position);
+		if (distanceA > distanceB) {
 			return 1;
 		}
 		return -1;

@@ -26,7 +26,7 @@ public float health;
 
 public float HoldAccelTemp;
 private float fadecounter = 1f;
-private float anumber;
+private float flashCount;
 
 public float LaunchHeight = 10f;
 public float smooth = 5;
@@ -982,7 +982,7 @@ private IEnumerator Slide()
 	public void AddFlash()
 	{
 		ScreenFlash = true;
-		anumber++;
+		flashCount++;
 	}
 	
 #endregion

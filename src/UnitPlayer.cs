@@ -7,10 +7,9 @@ using UnityEngine;
 [RequireComponent(typeof(CharacterController))]
 public class UnitPlayer : Unit {
 	/// <summary>
-	/// Vertical speed in units per second, reused as vel.y; despite the name it is not the gravity
-	/// constant.
+	/// Vertical speed in units per second, reused as vel.y.
 	/// </summary>
-	private float gravity;
+	private float verticalSpeed;
 	
 	public float jumpSpeed = 5;		// jump velocity
 	public float playermovespeed = 8;		// horizontal move speed
@@ -70,16 +69,16 @@ public class UnitPlayer : Unit {
 		{
 	        // Airborne, speed accumulates each frame; with gravity -9.81 after 0.5 s a jump of 5
 	        // becomes about 0.1 downward.
-	        gravity += Physics.gravity.y * Time.deltaTime;
+	        verticalSpeed += Physics.gravity.y * Time.deltaTime;
 	    }
 	    else if( Input.GetButtonDown( "Jump" ) )
 	    {
-			gravity = jumpSpeed;
+			verticalSpeed = jumpSpeed;
 	    }
 	    else
 	    {
 	    	//Using a small number instead of zero to stair step down the ramps of terrain
-	    	gravity = -0.1f;
+	    	verticalSpeed = -0.1f;
 	    }
 	    
 		// Set speed based on keyboard input
@@ -88,7 +87,7 @@ public class UnitPlayer : Unit {
 		vel.Normalize();
 		vel = transform.TransformDirection( vel );
 		vel *= playermovespeed;
-		vel.y = gravity;
+		vel.y = verticalSpeed;
 			
 		control.Move( vel * Time.deltaTime );
 		
